@@ -29,7 +29,7 @@ public static class GOCFamilyTypeExtension
 		{
 			return CardsCollectFamilyEnum.FAMILY_6;
 		}
-		else if (type == GOCFamilyType.NEUTRAL)
+		else if (type == GOCFamilyType.ARRYN)
 		{
 			return CardsCollectFamilyEnum.FAMILY_7;
 		}

@@ -53,7 +53,7 @@ public class ManageDraggableElements : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Looks up the CanvasGroup of each child of the grid.
+	/// Lets each child of the grid, through its CanvasGroup, take the drag or not.
 	/// </summary>
 	private void _activeAllDragHandler(bool active)
 	{
@@ -62,6 +62,7 @@ public class ManageDraggableElements : MonoBehaviour
 		for(int cpt = 0; cpt < size; cpt++)
 		{
 			element = GridLayoutGroup.GetChild(cpt).GetComponent<CanvasGroup>();
+			element.blocksRaycasts = active;
 		}
 	}
 }

@@ -49,7 +49,7 @@ public class Wall
 
     public override string ToString()
     {
-        return "[Wall points:" + Points.Count + "]";
+        return "[Wall points:" + (Points == null ? 0 : Points.Count) + "]";
     }
 }
 

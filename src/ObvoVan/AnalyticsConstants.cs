@@ -204,10 +204,9 @@ namespace ObvoVan
       // Every event name below starts with this prefix; changing it here does not rename them.
       DefaultEventPrefix = "om";
 
+      // As in Catalytics, TEST and STAGING select the test endpoints and RELEASE alone the live ones.
       IsForTestAPI = ((mode == AnalyticsMode.TEST) || (mode == AnalyticsMode.STAGING));
-      // STAGING sets both IsForTestAPI and IsForNormalAPI here, so one staging build reports to
-      // the test and live endpoints alike; in Catalytics STAGING sets only the test flag.
-      IsForNormalAPI = ((mode == AnalyticsMode.STAGING) || (mode == AnalyticsMode.RELEASE));
+      IsForNormalAPI = (mode == AnalyticsMode.RELEASE);
 
       // core event names
       EventTypeLoad = "om_load";

@@ -1,0 +1,6 @@
+public enum AnalyticsMode
+{
+	TEST,
+	STAGING,
+	RELEASE
+}

@@ -1,0 +1,7 @@
+using System;
+
+[Flags]
+public enum TeamAdminPermissionFlags
+{
+	NONE = 0
+}

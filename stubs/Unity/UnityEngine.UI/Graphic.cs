@@ -1,0 +1,25 @@
+// Stand-in for UnityEngine.UI's Graphic, Text and Image: nothing is drawn, each keeps the values
+// it is given.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+	public class Graphic : UIBehaviour
+	{
+		public Color color = Color.white;
+	}
+
+	public class MaskableGraphic : Graphic
+	{
+	}
+
+	public class Text : MaskableGraphic
+	{
+		public string text = "";
+	}
+
+	public class Image : MaskableGraphic
+	{
+		public Sprite sprite;
+	}
+}

@@ -1,0 +1,43 @@
+// Stand-in for UnityEngine.Color: RGBA floats from 0 to 1.
+namespace UnityEngine
+{
+	public struct Color
+	{
+		public float r;
+		public float g;
+		public float b;
+		public float a;
+
+		public Color(float r, float g, float b, float a)
+		{
+			this.r = r;
+			this.g = g;
+			this.b = b;
+			this.a = a;
+		}
+
+		public Color(float r, float g, float b) : this(r, g, b, 1f)
+		{
+		}
+
+		public static Color white
+		{
+			get { return new Color(1f, 1f, 1f, 1f); }
+		}
+
+		public static bool operator ==(Color x, Color y)
+		{
+			return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
+		}
+
+		public static bool operator !=(Color x, Color y)
+		{
+			return !(x == y);
+		}
+
+		public override string ToString()
+		{
+			return "RGBA(" + r.ToString("F3") + ", " + g.ToString("F3") + ", " + b.ToString("F3") + ", " + a.ToString("F3") + ")";
+		}
+	}
+}
