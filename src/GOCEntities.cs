@@ -107,8 +107,7 @@ public class PlayerGOCCards : CEntity
 	{
 		PlayerGOCFamily toReturn = null;
 
-		// A negative family value is not rejected here and would make the indexer throw.
-		if ( this.Families != null && (int)family < this.Families.Count )
+		if ( this.Families != null && (int)family >= 0 && (int)family < this.Families.Count )
 		{
 			toReturn = this.Families[(int)family];
 		}
@@ -238,9 +237,7 @@ public class PlayerGOCCards : CEntity
 	// Can player buy numToBuy amount of cards?
 	public bool CanAfford( GOCCard card, int numToBuy )
 	{
-		// Unlike GetCostForCards this does not cap numToBuy, so it may reject a buy whose capped
-		// cost fits.
-		int total	= card.Cost * numToBuy;
+		int total	= this.GetCostForCards(card, numToBuy);
 		return ( total <= this.Points );
 	}
 

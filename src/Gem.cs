@@ -2,8 +2,8 @@ using UnityEngine;
 using ObvoVan.Gem;
 
 /// <summary>
-/// The framework's entry point, on the boot object: it creates and holds the services. The static
-/// classes of namespace ObvoVan.Gem forward to these values.
+/// The framework's entry point, on the boot object: it creates and holds the services and ticks
+/// the FSM each frame. The static classes of namespace ObvoVan.Gem forward to these values.
 /// </summary>
 public class Gem : MonoBehaviour
 {
@@ -14,20 +14,47 @@ public class Gem : MonoBehaviour
 		get { return instance != null; }
 	}
 
+	public static FSMService FSM { get; private set; }
+
+	public static SceneService Scene { get; private set; }
+
+	public static LocaliseService Localise { get; private set; }
+
+	public static LocalDBService LocalDB { get; private set; }
+
 	public static SoundService SoundManager { get; private set; }
+
+	public static SaveService Save { get; private set; }
 
 	public void Awake()
 	{
 		instance = this;
+		DontDestroyOnLoad(gameObject);
+		FSM = new FSMService();
+		Scene = new SceneService();
+		Localise = new LocaliseService();
+		LocalDB = new LocalDBService();
 		SoundManager = new SoundService();
+		Save = new SaveService();
+	}
+
+	public void Update()
+	{
+		FSM.Update();
 	}
 
 	public void OnDestroy()
 	{
 		if (instance == this)
 		{
+			FSM.Destroy();
 			instance = null;
+			FSM = null;
+			Scene = null;
+			Localise = null;
+			LocalDB = null;
 			SoundManager = null;
+			Save = null;
 		}
 	}
 }

@@ -17,7 +17,13 @@ public class Main : MonoBehaviour
 	public void Awake()
 	{
 		instance = this;
+		_registerStates();
 		Debug.Log("[Main] Awake: the game is up");
+	}
+
+	private void _registerStates()
+	{
+		Gem.FSM.AddState(new StateError());
 	}
 
 	public void OnDestroy()

@@ -10,7 +10,9 @@ namespace ObvoVan
 		public enum Type
 		{
 			LINEAR,
-			EASE_IN
+			EASE_IN,
+			EASE_OUT,
+			EASE_IN_OUT
 		}
 
 		public static Func<float, float> GetEasingFunction(Type type)
@@ -19,6 +21,10 @@ namespace ObvoVan
 			{
 			case Type.EASE_IN:
 				return t => t * t;
+			case Type.EASE_OUT:
+				return t => t * (2f - t);
+			case Type.EASE_IN_OUT:
+				return t => t < 0.5f ? 2f * t * t : -1f + (4f - 2f * t) * t;
 			default:
 				return t => t;
 			}

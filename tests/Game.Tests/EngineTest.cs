@@ -15,6 +15,7 @@ public abstract class EngineTest : IDisposable
 	{
 		Engine.Reset();
 		Time.deltaTime = 0.25f;
+		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 	}
 
 	public void Dispose()

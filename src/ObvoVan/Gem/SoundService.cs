@@ -12,5 +12,20 @@ namespace ObvoVan.Gem
 		{
 			Debug.Log("[SoundManager] PlaySound " + clip.name + " volume " + volume);
 		}
+
+		public void PlayMusic(AudioClip clip, float volume)
+		{
+			Debug.Log("[SoundManager] PlayMusic " + clip.name + " volume " + volume);
+		}
+
+		public void StopMusic()
+		{
+			Debug.Log("[SoundManager] StopMusic");
+		}
+
+		public void StopSFX()
+		{
+			Debug.Log("[SoundManager] StopSFX");
+		}
 	}
 }

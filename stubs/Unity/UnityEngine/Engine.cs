@@ -45,9 +45,12 @@ namespace UnityEngine
 					Send(behaviour, "Update");
 				}
 			}
-			foreach (Coroutine coroutine in s_coroutines.ToArray())
+			// The newest first, so that a coroutine waiting on a nested one resumes in the frame
+			// that the nested one ends.
+			Coroutine[] coroutines = s_coroutines.ToArray();
+			for (int i = coroutines.Length - 1; i >= 0; i--)
 			{
-				Step(coroutine);
+				Step(coroutines[i]);
 			}
 			s_coroutines.RemoveAll(c => c.m_done);
 			EndFrame();
@@ -68,6 +71,17 @@ namespace UnityEngine
 			s_coroutines.Clear();
 			Time.frameCount = 0;
 			Time.time = 0f;
+		}
+
+		internal static void DestroySceneObjects()
+		{
+			foreach (GameObject go in s_objects.ToArray())
+			{
+				if (go.transform.parent == null && !go.m_dontDestroyOnLoad)
+				{
+					DestroyNow(go);
+				}
+			}
 		}
 
 		internal static void Register(GameObject go)

@@ -109,6 +109,23 @@ namespace UnityEngine
 			return default(T);
 		}
 
+		public T[] GetComponentsInChildren<T>()
+		{
+			List<T> found = new List<T>();
+			foreach (Component component in m_components)
+			{
+				if (component is T && !component.m_destroyed)
+				{
+					found.Add((T)(object)component);
+				}
+			}
+			foreach (Transform child in m_transform)
+			{
+				found.AddRange(child.gameObject.GetComponentsInChildren<T>());
+			}
+			return found.ToArray();
+		}
+
 		public static GameObject Find(string name)
 		{
 			return Engine.Find(name);

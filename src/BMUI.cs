@@ -1,0 +1,23 @@
+using UnityEngine;
+
+/// <summary>
+/// The UI manager: the current scene's UI controller and the preloader shown while waiting.
+/// </summary>
+public static class BMUI
+{
+	public static UIControllerBase CurrController { get; set; }
+
+	public static bool IsPreloaderShowing { get; private set; }
+
+	public static void ShowPreloader()
+	{
+		IsPreloaderShowing = true;
+		Debug.Log("[BMUI] preloader shown");
+	}
+
+	public static void HidePreloader()
+	{
+		IsPreloaderShowing = false;
+		Debug.Log("[BMUI] preloader hidden");
+	}
+}

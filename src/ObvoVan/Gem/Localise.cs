@@ -1,0 +1,10 @@
+namespace ObvoVan.Gem
+{
+	public static class Localise
+	{
+		public static string Get(string key)
+		{
+			return global::Gem.Localise.Get(key);
+		}
+	}
+}

@@ -1,0 +1,68 @@
+// Stand-in for UnityEngine.Resources and TextAsset: reads the files of the game's Resources folder
+// (src/Resources, copied beside the program); a path is given without its extension.
+using System.IO;
+
+namespace UnityEngine
+{
+	public static class Resources
+	{
+		public static T Load<T>(string path) where T : Object
+		{
+			return Load(path) as T;
+		}
+
+		public static Object Load(string path)
+		{
+			string file = Find(path);
+			return file != null ? Read(file) : null;
+		}
+
+		public static T[] LoadAll<T>(string path) where T : Object
+		{
+			string folder = Path.Combine(System.AppContext.BaseDirectory, "Resources", path);
+			if (!Directory.Exists(folder))
+			{
+				return new T[0];
+			}
+			string[] files = Directory.GetFiles(folder);
+			System.Array.Sort(files, System.StringComparer.Ordinal);
+			return System.Array.ConvertAll(files, file => Read(file) as T);
+		}
+
+		private static Object Read(string file)
+		{
+			return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(file) };
+		}
+
+		private static string Find(string path)
+		{
+			string folder = Path.Combine(System.AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
+			if (!Directory.Exists(folder))
+			{
+				return null;
+			}
+			string[] files = Directory.GetFiles(folder, Path.GetFileName(path) + ".*");
+			return files.Length > 0 ? files[0] : null;
+		}
+	}
+
+	public class TextAsset : Object
+	{
+		private readonly byte[] m_bytes;
+
+		public TextAsset(byte[] bytes)
+		{
+			m_bytes = bytes;
+		}
+
+		public byte[] bytes
+		{
+			get { return m_bytes; }
+		}
+
+		public string text
+		{
+			get { return System.Text.Encoding.UTF8.GetString(m_bytes); }
+		}
+	}
+}
