@@ -133,17 +133,17 @@ public class SpecialCatapultConnection
 	private void _onGetSpecialCollectGroupScore(CEventDTO dto)
 	{
 		// The score stays 0 when validation fails or the attachment cannot be converted. That 0 is
-		// still written to the player and signalled, so a failed fetch overwrites the stored
-		// score.
+		// signalled but not stored, so the player's score stays unfetched and is asked again.
 		var score = 0;
+		var isRead = false;
 		
 		if(dto.Validate())
 		{
-			try { score = System.Convert.ToInt32(dto.Attachment); }
+			try { score = System.Convert.ToInt32(dto.Attachment); isRead = true; }
 			catch(System.Exception) {}
 		}
         var player = Main.HasInstance ? Main.instance.Player : null;
-		if(player != null)
+		if(player != null && isRead)
 			player.SpecialCollectGroupScore = score;
 		
 		if(SignalOnGetSpecialCollectGroupScore != null) SignalOnGetSpecialCollectGroupScore(score);

@@ -214,6 +214,7 @@ public class GOCCatapultConnection
 						}
 						
 						player.GOCCards				= playerGOCCards;
+						player.GOCCards.EnsureFamilies();
 		                // Cleared so the error no longer keeps the adopted card set.
 		                error.Data 					= null;
 					}

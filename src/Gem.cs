@@ -26,6 +26,8 @@ public class Gem : MonoBehaviour
 
 	public static SaveService Save { get; private set; }
 
+	public static CatapultClient Catapult { get; private set; }
+
 	public void Awake()
 	{
 		instance = this;
@@ -36,10 +38,12 @@ public class Gem : MonoBehaviour
 		LocalDB = new LocalDBService();
 		SoundManager = new SoundService();
 		Save = new SaveService();
+		Catapult = new CatapultClient();
 	}
 
 	public void Update()
 	{
+		Catapult.Update();
 		FSM.Update();
 	}
 
@@ -55,6 +59,7 @@ public class Gem : MonoBehaviour
 			LocalDB = null;
 			SoundManager = null;
 			Save = null;
+			Catapult = null;
 		}
 	}
 }

@@ -1,7 +1,9 @@
 using UnityEngine;
+using ObvoVan.Gem;
 
 /// <summary>
-/// The game's main object, on the boot object beside Gem: it creates the game's objects.
+/// The game's main object, on the boot object beside Gem: it creates the game's objects, registers
+/// the states and starts the FSM at Login.
 /// </summary>
 public class Main : MonoBehaviour
 {
@@ -14,16 +16,33 @@ public class Main : MonoBehaviour
 
 	public MainSounds MainSounds;
 
+	public Player Player { get; set; }
+
+	public CatapultClient Catapult
+	{
+		get { return Gem.Catapult; }
+	}
+
 	public void Awake()
 	{
 		instance = this;
+		Catapult.Special = new SpecialCatapultConnection();
+		Catapult.GameOfCrowns = new GOCCatapultConnection();
+		Catapult.DailyChallenge = new DailyChallengeCatapultConnection();
 		_registerStates();
 		Debug.Log("[Main] Awake: the game is up");
+	}
+
+	public void Start()
+	{
+		Gem.FSM.ChangeState("Login");
 	}
 
 	private void _registerStates()
 	{
 		Gem.FSM.AddState(new StateError());
+		Gem.FSM.AddState(new StateLogin());
+		Gem.FSM.AddState(new StateDisconnect());
 	}
 
 	public void OnDestroy()

@@ -1,11 +1,12 @@
 /// <summary>
 /// What the game keeps of the local player between runs, in one file of Gem.Save. Get returns
-/// the one instance, read back from that file the first time.
+/// the one instance of the running game, read back from that file the first time.
 /// </summary>
 public class PlayerSave
 {
 	private const string M_FILE_NAME = "PlayerSave.dat";
 	private static PlayerSave s_instance;
+	private static Gem s_game;
 
 	public string SessionToken;
 	public string UserKey;
@@ -17,8 +18,9 @@ public class PlayerSave
 
 	public static PlayerSave Get()
 	{
-		if (s_instance == null)
+		if (s_instance == null || s_game != Gem.instance)
 		{
+			s_game = Gem.instance;
 			s_instance = Gem.Save.LoadObject<PlayerSave>(M_FILE_NAME) ?? new PlayerSave();
 		}
 		return s_instance;

@@ -27,6 +27,11 @@ public class State
 		get { return Gem.Localise; }
 	}
 
+	protected static CatapultClient Catapult
+	{
+		get { return Gem.Catapult; }
+	}
+
 	protected static bool HasInstance
 	{
 		get { return Gem.HasInstance; }

@@ -1,12 +1,26 @@
+using System;
 using System.Collections.Generic;
 
 namespace ObvoVan
 {
 	public static class DateTimeExtensions
 	{
+		private static readonly DateTime M_EPOCH = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 		private static readonly int[] M_UNIT_SECONDS = { 86400, 3600, 60, 1 };
 		private static readonly string[] M_SYMBOLS_SHORT = { "d", "h", "m", "s" };
 		private static readonly string[] M_SYMBOLS_LONG = { " days", " hours", " min", " sec" };
+
+		/// <summary>The local time of a UTC timestamp in milliseconds since 1970.</summary>
+		public static DateTime LocalFromUTCTimestampMS(this long utcMilliseconds)
+		{
+			return M_EPOCH.AddMilliseconds(utcMilliseconds).ToLocalTime();
+		}
+
+		/// <summary>Milliseconds since 1970 (UTC) of a time, local times being converted first.</summary>
+		public static long GetUTCTimestampMS(this DateTime time)
+		{
+			return (long)(time.ToUniversalTime() - M_EPOCH).TotalMilliseconds;
+		}
 
 		/// <summary>
 		/// Formats a duration in days, hours, minutes and seconds, showing `resolution` units from

@@ -1,0 +1,34 @@
+/// <summary>
+/// The local player, as the server sends it on login, with what the game adds up while playing.
+/// </summary>
+public class Player : UserDTO
+{
+	public string SessionToken;
+	public long MoneyPrimary;
+	public long MoneySecondary;
+	public PlayerTags Tags = new PlayerTags();
+	public PlayerDailyChallenge DailyChallenge;
+	public PlayerGOCCards GOCCards;
+	// -1 until the score is fetched from the server.
+	public int SpecialCollectGroupScore = -1;
+
+	public Player()
+	{
+		ServerClassName = "com.obvovan.masters.server.model.user.Player";
+	}
+
+	public override void Destroy()
+	{
+		base.Destroy();
+		if (DailyChallenge != null)
+		{
+			DailyChallenge.Destroy();
+			DailyChallenge = null;
+		}
+		if (GOCCards != null)
+		{
+			GOCCards.Destroy();
+			GOCCards = null;
+		}
+	}
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+
+/// <summary>
+/// The "Login" state: connects to the server and logs in with the session kept in PlayerSave, or
+/// as a new player, then makes the reply Main's player and keeps its session.
+/// </summary>
+public class StateLogin : State
+{
+	public StateLogin() : base("Login")
+	{
+	}
+
+	public override void Begin(object arg)
+	{
+		Catapult.Open();
+		LoginDTO dto = new LoginDTO();
+		dto.SessionToken = PlayerSave.Get().SessionToken;
+		Catapult.Publish(LoginDTO.EVENT, dto, _onLogin);
+	}
+
+	private void _onLogin(CEventDTO dto)
+	{
+		if (!dto.Validate<Player>(true, true))
+		{
+			FSM.ChangeState("Error", "[Login] the server refused the login");
+			return;
+		}
+		Player player = (Player)dto.Attachment;
+		dto.Attachment = null;
+		Main.instance.Player = player;
+		Catapult.SessionToken = player.SessionToken;
+
+		PlayerSave playerSave = PlayerSave.Get();
+		playerSave.SessionToken = player.SessionToken;
+		playerSave.UserKey = player.Key;
+		playerSave.UserGolfUID = player.GolfUID;
+		playerSave.Save();
+		Debug.Log("[Login] logged in as " + player.Key + " (GolfUID " + player.GolfUID + ")");
+	}
+}

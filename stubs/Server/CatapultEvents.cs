@@ -1,0 +1,298 @@
+// Stand-in for the game server's Catapult events: login, the daily challenge, the special
+// event's group and the card collection, each answered from the request and the players kept in
+// memory.
+using System;
+using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
+
+public class CatapultEvents
+{
+	private const string EVENTS = "com.obvovan.masters.server.event.";
+	private const string MODEL = "com.obvovan.masters.server.model.";
+	private const int ERROR_UNKNOWN_EVENT = 1;
+	private const int ERROR_NOT_LOGGED_IN = 2;
+	private const int ERROR_BAD_REQUEST = 3;
+	private const int ERROR_NOT_ALLOWED = 4;
+	private const int ERROR_ALREADY_CLAIMED = 108;
+	private const int NUM_FAMILIES = 7;
+	private const int CARDS_TO_FINISH_FAMILY = 45;
+	// A new player starts with enough collection points to complete one family.
+	private const int NEW_PLAYER_GOC_POINTS = 1500;
+	private static readonly int[] RARITY_MAX = { 25, 15, 5 };
+	private static readonly DateTime EPOCH = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+
+	private readonly ServerData m_data;
+	private readonly List<ServerPlayer> m_players = new List<ServerPlayer>();
+
+	public CatapultEvents(ServerData data)
+	{
+		m_data = data;
+	}
+
+	private class ServerPlayer
+	{
+		public string Key;
+		public long GolfUID;
+		public string SessionToken;
+		public long NextDayTS;
+		public List<int> Statuses = new List<int>();
+		public int SpecialScore;
+		public int GOCPoints = NEW_PLAYER_GOC_POINTS;
+		public int[,] GOCCounts = new int[NUM_FAMILIES, 3];
+		public bool[] FamilyClaimed = new bool[NUM_FAMILIES];
+		public bool AllClaimed;
+	}
+
+	private class EventError : Exception
+	{
+		public readonly int Type;
+		public readonly JToken Data;
+
+		public EventError(int type, string message, JToken data = null) : base(message)
+		{
+			Type = type;
+			Data = data;
+		}
+	}
+
+	public JObject Handle(JObject request)
+	{
+		string name = (string)request["event"];
+		JObject attachment = request["attachment"] as JObject;
+		try
+		{
+			if (name == EVENTS + "user.Login")
+			{
+				return _reply(_login(attachment));
+			}
+			ServerPlayer player = m_players.Find(p => p.SessionToken != null && p.SessionToken == (string)request["session"]);
+			if (player == null)
+			{
+				throw new EventError(ERROR_NOT_LOGGED_IN, "not logged in");
+			}
+			switch (name)
+			{
+			case EVENTS + "dailychallenge.SubmitDailyChallengeScore":
+				return _reply(_submitDailyChallengeScore(player, (int)attachment["Day"], (int)attachment["Score"]));
+			case EVENTS + "specials.GetSpecialCollectGroup":
+				return _reply(_specialCollectGroup(player));
+			case EVENTS + "specials.GetSpecialCollectGroupScore":
+				return _reply(player.SpecialScore);
+			case EVENTS + "gameofcrowns.GetPlayerGOCCards":
+				return _reply(_playerGOCCards(player));
+			case EVENTS + "gameofcrowns.BuyGOCCards":
+				return _reply(_buyGOCCards(player, (string)attachment["CardKey"], (int)attachment["Amount"]));
+			case EVENTS + "gameofcrowns.ClaimGOCPrize":
+				return _reply(_claimGOCPrize(player, (int)attachment["Family"]));
+			default:
+				throw new EventError(ERROR_UNKNOWN_EVENT, "unknown event " + name);
+			}
+		}
+		catch (EventError error)
+		{
+			return new JObject { ["error"] = new JObject { ["Type"] = error.Type, ["Message"] = error.Message, ["Data"] = error.Data } };
+		}
+	}
+
+	private static JObject _reply(JToken attachment)
+	{
+		return new JObject { ["attachment"] = attachment };
+	}
+
+	private JObject _login(JObject dto)
+	{
+		string session = dto != null ? (string)dto["SessionToken"] : null;
+		ServerPlayer player = m_players.Find(p => session != null && p.SessionToken == session);
+		if (player == null)
+		{
+			player = new ServerPlayer();
+			player.GolfUID = 1000 + m_players.Count;
+			player.Key = "Player." + player.GolfUID;
+			player.SessionToken = Guid.NewGuid().ToString("N");
+			m_players.Add(player);
+		}
+		return new JObject
+		{
+			["ServerClassName"] = MODEL + "user.Player",
+			["Key"] = player.Key,
+			["GolfUID"] = player.GolfUID,
+			["SessionToken"] = player.SessionToken,
+			["DailyChallenge"] = new JObject
+			{
+				["ServerClassName"] = MODEL + "user.PlayerDailyChallenge",
+				["NextDayTS"] = player.NextDayTS,
+				["Statuses"] = new JArray(player.Statuses)
+			}
+		};
+	}
+
+	// Daily challenge: statuses 0 not beaten, 1 beaten, 2 doubled. Par or better beats the day;
+	// under par on a day that can double it doubles the prize, all at once (x2) or after a first
+	// win (x1 more).
+	private JObject _submitDailyChallengeScore(ServerPlayer player, int day, int score)
+	{
+		JObject challenge;
+		if (!m_data.DailyChallenges.TryGetValue(day, out challenge))
+		{
+			throw new EventError(ERROR_BAD_REQUEST, "no challenge for day " + day);
+		}
+		long now = (long)(DateTime.UtcNow - EPOCH).TotalMilliseconds;
+		int count = player.Statuses.Count;
+		bool isNextDay = day == count && now >= player.NextDayTS;
+		bool isCurrDay = day == count - 1 && (player.Statuses[day] == 0 || now < player.NextDayTS);
+		if (!isNextDay && !isCurrDay)
+		{
+			throw new EventError(ERROR_NOT_ALLOWED, "day " + day + " can't be played now");
+		}
+		if (isNextDay)
+		{
+			player.Statuses.Add(0);
+		}
+		int status = player.Statuses[day];
+		int par = (int)challenge["Par"];
+		int multiplier = 0;
+		if (score < par && (bool)challenge["CanDoublePrize"] && status != 2)
+		{
+			multiplier = status == 0 ? 2 : 1;
+			status = 2;
+		}
+		else if (score <= par && status == 0)
+		{
+			multiplier = 1;
+			status = 1;
+		}
+		if (player.Statuses[day] == 0 && status != 0)
+		{
+			player.NextDayTS = (long)(DateTime.UtcNow.Date.AddDays(1) - EPOCH).TotalMilliseconds;
+		}
+		player.Statuses[day] = status;
+		return new JObject
+		{
+			["ServerClassName"] = EVENTS + "dailychallenge.dto.DailyChallengeResultDTO",
+			["Day"] = day,
+			["Score"] = score,
+			["Status"] = status,
+			["NextDayTS"] = player.NextDayTS,
+			["Prize"] = multiplier > 0 ? _prizeWon((string)challenge["PrizeKey"], multiplier) : null
+		};
+	}
+
+	private JObject _prizeWon(string prizeKey, int multiplier)
+	{
+		JObject prize = m_data.Prizes[prizeKey];
+		return new JObject
+		{
+			["Prize"] = prize,
+			["Multiplier"] = multiplier,
+			["MoneyPrimary"] = (int)prize["MoneyPrimary"] * multiplier,
+			["MoneySecondary"] = (int)prize["MoneySecondary"] * multiplier
+		};
+	}
+
+	// Every player is in the one group of the special event; scores are keyed without "Player.".
+	private JObject _specialCollectGroup(ServerPlayer player)
+	{
+		JObject scores = new JObject();
+		foreach (ServerPlayer member in m_players)
+		{
+			scores[member.GolfUID.ToString()] = new JObject { ["Score"] = member.SpecialScore };
+		}
+		return new JObject
+		{
+			["ServerClassName"] = MODEL + "specials.SpecialCollectGroup",
+			["Key"] = "SpecialCollectGroup.0",
+			["GroupID"] = 0,
+			["NumPlayers"] = m_players.Count,
+			["Scores"] = scores
+		};
+	}
+
+	private JObject _playerGOCCards(ServerPlayer player)
+	{
+		JArray families = new JArray();
+		for (int family = 0; family < NUM_FAMILIES; family++)
+		{
+			families.Add(new JObject
+			{
+				["ServerClassName"] = MODEL + "gameofcrowns.PlayerGOCFamily",
+				["NumCommon"] = player.GOCCounts[family, 0],
+				["NumRare"] = player.GOCCounts[family, 1],
+				["NumLegendary"] = player.GOCCounts[family, 2],
+				["Claimed"] = player.FamilyClaimed[family]
+			});
+		}
+		return new JObject
+		{
+			["ServerClassName"] = MODEL + "gameofcrowns.PlayerGOCCards",
+			["Key"] = "PlayerGOCCards." + player.GolfUID,
+			["Points"] = player.GOCPoints,
+			["Claimed"] = player.AllClaimed,
+			["Families"] = families
+		};
+	}
+
+	// Buys up to what the family still needs of that card, for its cost in points each.
+	private JObject _buyGOCCards(ServerPlayer player, string cardKey, int amount)
+	{
+		JObject card;
+		if (!m_data.GOCCards.TryGetValue(cardKey ?? "", out card) || amount <= 0)
+		{
+			throw new EventError(ERROR_BAD_REQUEST, "can't buy " + amount + " of " + cardKey);
+		}
+		int family = (int)card["Family"];
+		int rarity = (int)card["Rarity"];
+		amount = Math.Min(amount, RARITY_MAX[rarity] - player.GOCCounts[family, rarity]);
+		int cost = (int)card["Cost"] * amount;
+		if (amount <= 0 || cost > player.GOCPoints)
+		{
+			throw new EventError(ERROR_NOT_ALLOWED, "can't buy " + cardKey + " for " + cost + " points");
+		}
+		player.GOCPoints -= cost;
+		player.GOCCounts[family, rarity] += amount;
+		return new JObject
+		{
+			["ServerClassName"] = EVENTS + "gameofcrowns.dto.BuyGOCCardsRetDTO",
+			["CardKey"] = cardKey,
+			["Amount"] = amount,
+			["NewTotal"] = player.GOCCounts[family, rarity],
+			["Points"] = player.GOCPoints
+		};
+	}
+
+	// A completed family's prize, or with family -1 the prize for completing them all; a prize
+	// already claimed is refused with 108 and the player's cards.
+	private JObject _claimGOCPrize(ServerPlayer player, int family)
+	{
+		if (family < -1 || family >= NUM_FAMILIES)
+		{
+			throw new EventError(ERROR_BAD_REQUEST, "no family " + family);
+		}
+		bool isClaimed = family == -1 ? player.AllClaimed : player.FamilyClaimed[family];
+		if (isClaimed)
+		{
+			throw new EventError(ERROR_ALREADY_CLAIMED, "prize already claimed", _playerGOCCards(player));
+		}
+		for (int f = 0; f < NUM_FAMILIES; f++)
+		{
+			int found = player.GOCCounts[f, 0] + player.GOCCounts[f, 1] + player.GOCCounts[f, 2];
+			if ((f == family || family == -1) && found < CARDS_TO_FINISH_FAMILY)
+			{
+				throw new EventError(ERROR_NOT_ALLOWED, "family " + f + " is not complete");
+			}
+		}
+		if (family == -1)
+		{
+			player.AllClaimed = true;
+		}
+		else
+		{
+			player.FamilyClaimed[family] = true;
+		}
+		return new JObject
+		{
+			["ServerClassName"] = EVENTS + "gameofcrowns.dto.ClaimGOCPrizeRetDTO",
+			["Family"] = family,
+			["Prize"] = _prizeWon(family == -1 ? "Prize.GOC_ALL" : "Prize.GOC_FAMILY_" + family, 1)
+		};
+	}
+}

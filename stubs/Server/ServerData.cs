@@ -1,0 +1,33 @@
+// Stand-in for the game server's own data: the prizes, the daily-challenge days and the
+// collection cards, read from the game's data files.
+using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json.Linq;
+
+public class ServerData
+{
+	public readonly Dictionary<string, JObject> Prizes = new Dictionary<string, JObject>();
+	public readonly Dictionary<int, JObject> DailyChallenges = new Dictionary<int, JObject>();
+	public readonly Dictionary<string, JObject> GOCCards = new Dictionary<string, JObject>();
+
+	public ServerData(string folder)
+	{
+		foreach (JObject prize in JArray.Parse(File.ReadAllText(Path.Combine(folder, "Prize.json"))))
+		{
+			Prizes[(string)prize["Key"]] = prize;
+		}
+		foreach (JObject day in _entities(folder, "DailyChallengesJSON.json"))
+		{
+			DailyChallenges[(int)day["Day"]] = day;
+		}
+		foreach (JObject card in _entities(folder, "GOCCardsJSON.json"))
+		{
+			GOCCards[(string)card["Key"]] = card;
+		}
+	}
+
+	private static JArray _entities(string folder, string file)
+	{
+		return (JArray)JObject.Parse(File.ReadAllText(Path.Combine(folder, file)))["entities"];
+	}
+}
