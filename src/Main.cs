@@ -18,6 +18,10 @@ public class Main : MonoBehaviour
 
 	public Player Player { get; set; }
 
+	public FacebookSocial Social { get; private set; }
+
+	public Tracking Tracking { get; private set; }
+
 	public CatapultClient Catapult
 	{
 		get { return Gem.Catapult; }
@@ -26,6 +30,8 @@ public class Main : MonoBehaviour
 	public void Awake()
 	{
 		instance = this;
+		Social = new FacebookSocial();
+		Tracking = new Tracking();
 		Catapult.Special = new SpecialCatapultConnection();
 		Catapult.GameOfCrowns = new GOCCatapultConnection();
 		Catapult.DailyChallenge = new DailyChallengeCatapultConnection();
@@ -43,6 +49,9 @@ public class Main : MonoBehaviour
 		Gem.FSM.AddState(new StateError());
 		Gem.FSM.AddState(new StateLogin());
 		Gem.FSM.AddState(new StateDisconnect());
+		Gem.FSM.AddState(new StateLinkToFacebook());
+		Gem.FSM.AddState(new StateLogoutFacebook());
+		Gem.FSM.AddState(new StateConnectFacebook());
 	}
 
 	public void OnDestroy()

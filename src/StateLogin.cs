@@ -29,6 +29,10 @@ public class StateLogin : State
 		dto.Attachment = null;
 		Main.instance.Player = player;
 		Catapult.SessionToken = player.SessionToken;
+		if (Catapult.User == null)
+		{
+			Catapult.User = new UserCatapultConnection();
+		}
 
 		PlayerSave playerSave = PlayerSave.Get();
 		playerSave.SessionToken = player.SessionToken;

@@ -5,4 +5,5 @@ public class UserDTO : CDTOBase
 {
 	public string Key;
 	public long GolfUID;
+	public string FacebookID;
 }

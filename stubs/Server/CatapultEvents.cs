@@ -1,5 +1,5 @@
-// Stand-in for the game server's Catapult events: login, the daily challenge, the special
-// event's group and the card collection, each answered from the request and the players kept in
+// Stand-in for the game server's Catapult events: login and the Facebook accounts, the daily
+// challenge, the special event's group and the card collection, each answered from the request and the players kept in
 // memory.
 using System;
 using System.Collections.Generic;
@@ -34,6 +34,7 @@ public class CatapultEvents
 		public string Key;
 		public long GolfUID;
 		public string SessionToken;
+		public string FacebookID;
 		public long NextDayTS;
 		public List<int> Statuses = new List<int>();
 		public int SpecialScore;
@@ -72,6 +73,12 @@ public class CatapultEvents
 			}
 			switch (name)
 			{
+			case EVENTS + "user.CheckFBExist":
+				return _reply(_facebookOwner((string)attachment["FacebookID"]) != null);
+			case EVENTS + "user.MergeFBAccount":
+				return _reply(_mergeFBAccount((string)attachment["FacebookID"]));
+			case EVENTS + "user.LinkFBAccount":
+				return _reply(_linkFBAccount(player, (string)attachment["FacebookID"]));
 			case EVENTS + "dailychallenge.SubmitDailyChallengeScore":
 				return _reply(_submitDailyChallengeScore(player, (int)attachment["Day"], (int)attachment["Score"]));
 			case EVENTS + "specials.GetSpecialCollectGroup":
@@ -117,6 +124,7 @@ public class CatapultEvents
 			["Key"] = player.Key,
 			["GolfUID"] = player.GolfUID,
 			["SessionToken"] = player.SessionToken,
+			["FacebookID"] = player.FacebookID,
 			["DailyChallenge"] = new JObject
 			{
 				["ServerClassName"] = MODEL + "user.PlayerDailyChallenge",
@@ -124,6 +132,45 @@ public class CatapultEvents
 				["Statuses"] = new JArray(player.Statuses)
 			}
 		};
+	}
+
+	private ServerPlayer _facebookOwner(string facebookID)
+	{
+		return m_players.Find(p => facebookID != null && p.FacebookID == facebookID);
+	}
+
+	private static JObject _facebookAccount(ServerPlayer player)
+	{
+		return new JObject
+		{
+			["ServerClassName"] = EVENTS + "user.dto.FacebookDTO",
+			["FacebookID"] = player.FacebookID,
+			["SessionToken"] = player.SessionToken,
+			["Key"] = player.Key,
+			["GolfUID"] = player.GolfUID
+		};
+	}
+
+	// Merging hands over the account that the Facebook user already has.
+	private JObject _mergeFBAccount(string facebookID)
+	{
+		ServerPlayer owner = _facebookOwner(facebookID);
+		if (owner == null)
+		{
+			throw new EventError(ERROR_BAD_REQUEST, "no account for Facebook user " + facebookID);
+		}
+		return _facebookAccount(owner);
+	}
+
+	private JObject _linkFBAccount(ServerPlayer player, string facebookID)
+	{
+		ServerPlayer owner = _facebookOwner(facebookID);
+		if (facebookID == null || (owner != null && owner != player))
+		{
+			throw new EventError(ERROR_NOT_ALLOWED, "Facebook user " + facebookID + " can't be linked");
+		}
+		player.FacebookID = facebookID;
+		return _facebookAccount(player);
 	}
 
 	// Daily challenge: statuses 0 not beaten, 1 beaten, 2 doubled. Par or better beats the day;

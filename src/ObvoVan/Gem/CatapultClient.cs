@@ -28,6 +28,7 @@ namespace ObvoVan.Gem
 		public SpecialCatapultConnection Special;
 		public GOCCatapultConnection GameOfCrowns;
 		public DailyChallengeCatapultConnection DailyChallenge;
+		public UserCatapultConnection User;
 
 		public CatapultClient()
 		{
