@@ -28,6 +28,11 @@ public class Gem : MonoBehaviour
 
 	public static CatapultClient Catapult { get; private set; }
 
+	public static RuntimePlatform Platform
+	{
+		get { return Application.platform; }
+	}
+
 	public void Awake()
 	{
 		instance = this;

@@ -22,6 +22,8 @@ public class Main : MonoBehaviour
 
 	public Tracking Tracking { get; private set; }
 
+	public PurchaseManager PurchaseManager { get; private set; }
+
 	public CatapultClient Catapult
 	{
 		get { return Gem.Catapult; }
@@ -35,6 +37,12 @@ public class Main : MonoBehaviour
 		Catapult.Special = new SpecialCatapultConnection();
 		Catapult.GameOfCrowns = new GOCCatapultConnection();
 		Catapult.DailyChallenge = new DailyChallengeCatapultConnection();
+		Catapult.Purchase = new PurchaseCatapultConnection();
+		Catapult.Promotion = new PromotionCatapultConnection();
+		if (Gem.Platform == RuntimePlatform.IPhonePlayer)
+		{
+			PurchaseManager = new PurchaseManagerIOS();
+		}
 		_registerStates();
 		Debug.Log("[Main] Awake: the game is up");
 	}
@@ -58,6 +66,10 @@ public class Main : MonoBehaviour
 	{
 		if (instance == this)
 		{
+			if (PurchaseManager != null)
+			{
+				PurchaseManager.Destroy();
+			}
 			instance = null;
 		}
 	}

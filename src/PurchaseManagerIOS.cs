@@ -211,11 +211,12 @@ public class PurchaseManagerIOS : PurchaseManager
         }
 
         StoreProduct storeProduct = GetStoreProductByID(response.productIdentifier);
-        // This return and the one after a JSON parse failure leave the preloader showing and
-        // dispatch no signal.
+        // This return and the one after a JSON parse failure end the flow as failed.
         if (storeProduct == null)
         {
             _logOrSendMsg("[PurchaseManageriOS] " + Main.instance.Player + " After verifying " + response.productIdentifier + " with Apple, we couldn't find the StoreProduct for it", LogLevel.ERROR);
+            _dispatchSignalTransactionFailed();
+            BMUI.HidePreloader();
             return;
         }
 
@@ -232,12 +233,14 @@ public class PurchaseManagerIOS : PurchaseManager
             catch (Exception ex)
             {
                 _logOrSendMsg("[PurchaseManageriOS] " + Main.instance.Player + " After verifying " + response.productIdentifier + " with Apply, we couldn't get the transaction ID from the returned JSON: exception: " + ex, LogLevel.ERROR);
+                _dispatchSignalTransactionFailed();
+                BMUI.HidePreloader();
                 return;
             }
         }
 
         VerifyPurchaseDTO purchaseInfo = new VerifyPurchaseDTO();
-        purchaseInfo.Platform = (int)ObvoVan.Gem.Platform;
+        purchaseInfo.Platform = (int)Gem.Platform;
         purchaseInfo.ProductID = storeProduct.ProductID;
         purchaseInfo.TransactionID = transactionID;
         purchaseInfo.Receipt = response.receipt;
@@ -246,8 +249,8 @@ public class PurchaseManagerIOS : PurchaseManager
         purchaseInfo.Price = storeProduct.Price;
         purchaseInfo.CurrencyCode = storeProduct.CurrencyCode;
 
-        // Type 2 products carry the promotion key recorded in BuyItem.
-        if (storeProduct.Type == 2 && Main.instance.Catapult.Purchase.CommercialPromotion != null)
+        // Type 2 products carry the promotion key recorded in BuyItem for this product.
+        if (storeProduct.Type == 2 && Main.instance.Catapult.Purchase.CommercialPromotion != null && Main.instance.Catapult.Purchase.CommercialPromotion.StoreProductID == storeProduct.ProductID)
             purchaseInfo.PackPromoID = Main.instance.Catapult.Purchase.CommercialPromotion.Key;
 
         _logOrSendMsg("[PurchaseManageriOS] " + Main.instance.Player + " has purchased and verified " + response.productIdentifier + " (" + transactionID + ") with Apple, verifying StoreProduct " + storeProduct, LogLevel.INFO);

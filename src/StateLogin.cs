@@ -33,6 +33,7 @@ public class StateLogin : State
 		{
 			Catapult.User = new UserCatapultConnection();
 		}
+		Catapult.Promotion.GetCommercialPromotion();
 
 		PlayerSave playerSave = PlayerSave.Get();
 		playerSave.SessionToken = player.SessionToken;

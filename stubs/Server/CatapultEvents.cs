@@ -1,5 +1,5 @@
-// Stand-in for the game server's Catapult events: login and the Facebook accounts, the daily
-// challenge, the special event's group and the card collection, each answered from the request and the players kept in
+// Stand-in for the game server's Catapult events: login and the Facebook accounts, the store's
+// promotion and purchases, the daily challenge, the special event's group and the card collection, each answered from the request and the players kept in
 // memory.
 using System;
 using System.Collections.Generic;
@@ -16,6 +16,8 @@ public class CatapultEvents
 	private const int ERROR_ALREADY_CLAIMED = 108;
 	private const int NUM_FAMILIES = 7;
 	private const int CARDS_TO_FINISH_FAMILY = 45;
+	private const int PROMOTION_DISCOUNT = 50;
+	private const int PROMOTION_HOURS = 24;
 	// A new player starts with enough collection points to complete one family.
 	private const int NEW_PLAYER_GOC_POINTS = 1500;
 	private static readonly int[] RARITY_MAX = { 25, 15, 5 };
@@ -35,6 +37,8 @@ public class CatapultEvents
 		public long GolfUID;
 		public string SessionToken;
 		public string FacebookID;
+		public long LoginTS;
+		public JArray PurchasesToVerify = new JArray();
 		public long NextDayTS;
 		public List<int> Statuses = new List<int>();
 		public int SpecialScore;
@@ -73,6 +77,11 @@ public class CatapultEvents
 			}
 			switch (name)
 			{
+			case EVENTS + "promotion.NotifyNewPromotion":
+				return _reply(_commercialPromotion(player));
+			case EVENTS + "purchase.VerifyPurchase":
+				player.PurchasesToVerify.Add(attachment);
+				return _reply(player.PurchasesToVerify.Count);
 			case EVENTS + "user.CheckFBExist":
 				return _reply(_facebookOwner((string)attachment["FacebookID"]) != null);
 			case EVENTS + "user.MergeFBAccount":
@@ -118,6 +127,7 @@ public class CatapultEvents
 			player.SessionToken = Guid.NewGuid().ToString("N");
 			m_players.Add(player);
 		}
+		player.LoginTS = (long)(DateTime.UtcNow - EPOCH).TotalMilliseconds;
 		return new JObject
 		{
 			["ServerClassName"] = MODEL + "user.Player",
@@ -132,6 +142,27 @@ public class CatapultEvents
 				["Statuses"] = new JArray(player.Statuses)
 			}
 		};
+	}
+
+	// A player's promotion runs on the first pack-promotion product (type 2) from the login on.
+	private JObject _commercialPromotion(ServerPlayer player)
+	{
+		foreach (JObject product in m_data.StoreProducts)
+		{
+			if ((int)product["Type"] == 2)
+			{
+				return new JObject
+				{
+					["ServerClassName"] = EVENTS + "promotion.dto.NotifyNewPromotionDTO",
+					["Key"] = "CommercialPromotion." + product["Key"] + "." + player.LoginTS,
+					["StoreProductID"] = product["ProductID"],
+					["Discount"] = PROMOTION_DISCOUNT,
+					["StartCampaignTimeMS"] = player.LoginTS,
+					["DurationInHours"] = PROMOTION_HOURS
+				};
+			}
+		}
+		return null;
 	}
 
 	private ServerPlayer _facebookOwner(string facebookID)

@@ -1,5 +1,5 @@
-// Stand-in for the game server's own data: the prizes, the daily-challenge days and the
-// collection cards, read from the game's data files.
+// Stand-in for the game server's own data: the prizes, the daily-challenge days, the collection
+// cards and the store products, read from the game's data files.
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json.Linq;
@@ -9,6 +9,7 @@ public class ServerData
 	public readonly Dictionary<string, JObject> Prizes = new Dictionary<string, JObject>();
 	public readonly Dictionary<int, JObject> DailyChallenges = new Dictionary<int, JObject>();
 	public readonly Dictionary<string, JObject> GOCCards = new Dictionary<string, JObject>();
+	public readonly JArray StoreProducts;
 
 	public ServerData(string folder)
 	{
@@ -16,6 +17,7 @@ public class ServerData
 		{
 			Prizes[(string)prize["Key"]] = prize;
 		}
+		StoreProducts = JArray.Parse(File.ReadAllText(Path.Combine(folder, "StoreProduct.json")));
 		foreach (JObject day in _entities(folder, "DailyChallengesJSON.json"))
 		{
 			DailyChallenges[(int)day["Day"]] = day;

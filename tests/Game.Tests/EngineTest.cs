@@ -26,8 +26,10 @@ public abstract class EngineTest : IDisposable
 		Engine.Reset();
 	}
 
+	/// <summary>Makes the boot object as the host does, with the server stand-in up.</summary>
 	protected static GameObject Boot()
 	{
+		GameServer server = s_server.Value;
 		GameObject boot = new GameObject("Boot");
 		boot.AddComponent<Gem>();
 		boot.AddComponent<Main>();
@@ -37,7 +39,6 @@ public abstract class EngineTest : IDisposable
 	/// <summary>Boots the game against the server stand-in and waits for the login.</summary>
 	protected static Player BootAndLogin()
 	{
-		GameServer server = s_server.Value;
 		Boot();
 		RunUntil(() => Main.instance.Player != null);
 		return Main.instance.Player;
@@ -56,12 +57,22 @@ public abstract class EngineTest : IDisposable
 
 	protected static string CaptureLog(Action action)
 	{
+		return CaptureLog(action, null);
+	}
+
+	/// <summary>Runs the action, then frames until the text is logged when one is given; returns the log.</summary>
+	protected static string CaptureLog(Action action, string untilLogged)
+	{
 		TextWriter previous = Console.Out;
 		StringWriter log = new StringWriter();
 		Console.SetOut(log);
 		try
 		{
 			action();
+			if (untilLogged != null)
+			{
+				RunUntil(() => log.ToString().Contains(untilLogged));
+			}
 		}
 		finally
 		{

@@ -29,6 +29,8 @@ namespace ObvoVan.Gem
 		public GOCCatapultConnection GameOfCrowns;
 		public DailyChallengeCatapultConnection DailyChallenge;
 		public UserCatapultConnection User;
+		public PurchaseCatapultConnection Purchase;
+		public PromotionCatapultConnection Promotion;
 
 		public CatapultClient()
 		{
