@@ -39,6 +39,7 @@ public class LevelLoaderLocal {
 	/// </summary>
 	public void Load(List<string> names)
 	{
+		StopLoading();
 		m_levelsLoaded.Clear();
 		
 		m_levelsToLoad = names;
@@ -250,13 +251,18 @@ public class LevelLoaderRemote : LevelLoaderLocal
 			PublicLevel level = null;
 			for(var j=0; j<numLevelsToLoad; ++j)
 			{
-				// Server entries are matched to placeholders by id. An id that was not requested
-				// leaves level null and the next step throws.
+				// Server entries are matched to placeholders by id; an id that was not requested is
+				// skipped.
 				if(m_levelsLoaded[j].Name == levelJSON._id)
 				{
 					level = (m_levelsLoaded[j] as PublicLevel);
 					break;
 				}
+			}
+			
+			if(level == null)
+			{
+				continue;
 			}
 			
 			// Into field goal data...

@@ -1,7 +1,9 @@
 // Stand-in for the game's servers: one HTTP listener on loopback. POST /catapult takes one event
-// {event, session, attachment} and answers {attachment} or {error}; every reply is computed from
-// the request and the players kept in memory.
+// {event, session, attachment} and answers {attachment} or {error}; /level/get and /level/play
+// are the level server's routes. Every reply is computed from the request and the state kept in
+// memory.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -13,7 +15,9 @@ public class GameServer
 	public const int DEFAULT_PORT = 3000;
 
 	private readonly HttpListener m_listener = new HttpListener();
-	private readonly CatapultEvents m_events = new CatapultEvents(new ServerData(Path.Combine(AppContext.BaseDirectory, "ServerData")));
+	private static readonly string M_DATA_FOLDER = Path.Combine(AppContext.BaseDirectory, "ServerData");
+	private readonly CatapultEvents m_events = new CatapultEvents(new ServerData(M_DATA_FOLDER));
+	private readonly LevelRoutes m_levels = new LevelRoutes(Path.Combine(M_DATA_FOLDER, "Levels.json"));
 
 	public string Url { get; private set; }
 
@@ -64,6 +68,12 @@ public class GameServer
 			case "/catapult":
 				reply = m_events.Handle(JObject.Parse(body));
 				break;
+			case "/level/get":
+				reply = m_levels.Get(_query(context.Request.Url.Query));
+				break;
+			case "/level/play":
+				reply = m_levels.Play(_query(context.Request.Url.Query));
+				break;
 			default:
 				context.Response.StatusCode = 404;
 				reply = new JObject();
@@ -74,5 +84,20 @@ public class GameServer
 		context.Response.ContentType = "application/json";
 		context.Response.OutputStream.Write(bytes, 0, bytes.Length);
 		context.Response.Close();
+	}
+
+	// The query as it was sent: a '+' joins ids, it is not a space.
+	private static Dictionary<string, string> _query(string query)
+	{
+		Dictionary<string, string> values = new Dictionary<string, string>();
+		foreach (string pair in query.TrimStart('?').Split('&'))
+		{
+			int equals = pair.IndexOf('=');
+			if (equals > 0)
+			{
+				values[pair.Substring(0, equals)] = Uri.UnescapeDataString(pair.Substring(equals + 1));
+			}
+		}
+		return values;
 	}
 }

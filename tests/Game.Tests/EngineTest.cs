@@ -12,7 +12,7 @@ using Xunit;
 /// </summary>
 public abstract class EngineTest : IDisposable
 {
-	private static readonly Lazy<GameServer> s_server = new Lazy<GameServer>(() => GameServer.Start(GameServer.DEFAULT_PORT));
+	private static GameServer s_server;
 
 	protected EngineTest()
 	{
@@ -29,11 +29,21 @@ public abstract class EngineTest : IDisposable
 	/// <summary>Makes the boot object as the host does, with the server stand-in up.</summary>
 	protected static GameObject Boot()
 	{
-		GameServer server = s_server.Value;
+		if (s_server == null)
+		{
+			s_server = GameServer.Start(GameServer.DEFAULT_PORT);
+		}
 		GameObject boot = new GameObject("Boot");
 		boot.AddComponent<Gem>();
 		boot.AddComponent<Main>();
 		return boot;
+	}
+
+	/// <summary>Stops the server stand-in; the next Boot starts it again.</summary>
+	protected static void StopServer()
+	{
+		s_server.Stop();
+		s_server = null;
 	}
 
 	/// <summary>Boots the game against the server stand-in and waits for the login.</summary>

@@ -17,6 +17,19 @@ namespace UnityEngine
 			return file != null ? Read(file) : null;
 		}
 
+		/// <summary>Reads the file at once; the request is done when it is yielded on.</summary>
+		public static ResourceRequest LoadAsync<T>(string path) where T : Object
+		{
+			ResourceRequest request = new ResourceRequest();
+			request.asset = Load<T>(path);
+			request.isDone = true;
+			return request;
+		}
+
+		public static void UnloadAsset(Object assetToUnload)
+		{
+		}
+
 		public static T[] LoadAll<T>(string path) where T : Object
 		{
 			string folder = Path.Combine(System.AppContext.BaseDirectory, "Resources", path);
@@ -44,6 +57,11 @@ namespace UnityEngine
 			string[] files = Directory.GetFiles(folder, Path.GetFileName(path) + ".*");
 			return files.Length > 0 ? files[0] : null;
 		}
+	}
+
+	public class ResourceRequest : AsyncOperation
+	{
+		public Object asset { get; internal set; }
 	}
 
 	public class TextAsset : Object
