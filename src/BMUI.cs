@@ -7,6 +7,8 @@ public static class BMUI
 {
 	public static UIControllerBase CurrController { get; set; }
 
+	public static PlayGameObjs PlayGameObjs { get; set; }
+
 	public static bool IsPreloaderShowing { get; private set; }
 
 	public static void ShowPreloader()

@@ -60,6 +60,13 @@ public class Main : MonoBehaviour
 		Gem.FSM.AddState(new StateLinkToFacebook());
 		Gem.FSM.AddState(new StateLogoutFacebook());
 		Gem.FSM.AddState(new StateConnectFacebook());
+		Gem.FSM.AddState(new StateInitTieBreakResult());
+		Gem.FSM.AddState(new StateZoomTieBreak());
+		Gem.FSM.AddState(new StateShowTieBreakGhost());
+		Gem.FSM.AddState(new StateShowTieBreakMarkers());
+		Gem.FSM.AddState(new StateResultsTieBreak());
+		Gem.FSM.AddState(new StateWaitForServerMsg());
+		Gem.FSM.AddState(new StateBallMoving());
 	}
 
 	public void OnDestroy()

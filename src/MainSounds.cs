@@ -6,4 +6,6 @@ using UnityEngine;
 public class MainSounds : MonoBehaviour
 {
 	public AudioClip SOUND_CLICK;
+	public AudioClip SOUND_COLLECTABLE_PICKUP;
+	public AudioClip SOUND_TOUCH_WALL;
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ServerConstants.ErrorAlert;
 
 /// <summary>
 /// State used when init the tie break result

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using TMPro;
-using ServerConstants.ErrorAlert;
 using ObvoVan;
 using ObvoVan.Gem;
 
@@ -37,7 +36,7 @@ public class StateShowTieBreakGhost : StateUIBase<GameUIController>
 
         if (player == null || m_game == null || level == null)
         {
-            FSM.ChangeState("Error", "[StateShowTieBreakMarkers] the player is null (" + (player == null) + "), the game is null (" + (m_game == null) + "), or the level is null (" + (level == null) + ")");
+            FSM.ChangeState("Error", "[StateShowTieBreakGhost] the player is null (" + (player == null) + "), the game is null (" + (m_game == null) + "), or the level is null (" + (level == null) + ")");
             return;
         }
 

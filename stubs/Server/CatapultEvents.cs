@@ -1,5 +1,5 @@
 // Stand-in for the game server's Catapult events: login and the Facebook accounts, the store's
-// promotion and purchases, the daily challenge, the special event's group and the card collection, each answered from the request and the players kept in
+// promotion and purchases, finished games, the daily challenge, the special event's group and the card collection, each answered from the request and the players kept in
 // memory.
 using System;
 using System.Collections.Generic;
@@ -42,6 +42,8 @@ public class CatapultEvents
 		public long NextDayTS;
 		public List<int> Statuses = new List<int>();
 		public int SpecialScore;
+		public int XP;
+		public long MoneyPrimary;
 		public int GOCPoints = NEW_PLAYER_GOC_POINTS;
 		public int[,] GOCCounts = new int[NUM_FAMILIES, 3];
 		public bool[] FamilyClaimed = new bool[NUM_FAMILIES];
@@ -82,6 +84,8 @@ public class CatapultEvents
 			case EVENTS + "purchase.VerifyPurchase":
 				player.PurchasesToVerify.Add(attachment);
 				return _reply(player.PurchasesToVerify.Count);
+			case EVENTS + "game.FinishGame":
+				return _reply(_finishGame(player, (JArray)attachment["Scores"]));
 			case EVENTS + "user.CheckFBExist":
 				return _reply(_facebookOwner((string)attachment["FacebookID"]) != null);
 			case EVENTS + "user.MergeFBAccount":
@@ -141,6 +145,34 @@ public class CatapultEvents
 				["NextDayTS"] = player.NextDayTS,
 				["Statuses"] = new JArray(player.Statuses)
 			}
+		};
+	}
+
+	// XP for every player beaten and the game played; gold for the winner, for every player beaten.
+	private JObject _finishGame(ServerPlayer player, JArray scores)
+	{
+		JToken own = null;
+		foreach (JToken score in scores)
+		{
+			if ((string)score["Key"] == player.Key)
+			{
+				own = score;
+			}
+		}
+		if (own == null)
+		{
+			throw new EventError(ERROR_BAD_REQUEST, "the player did not play this game");
+		}
+		int beaten = scores.Count - 1 - (int)own["FinalPosition"];
+		int xp = 10 + 10 * beaten;
+		int money = (int)own["FinalPosition"] == 0 ? 100 * beaten : 0;
+		player.XP += xp;
+		player.MoneyPrimary += money;
+		return new JObject
+		{
+			["ServerClassName"] = EVENTS + "game.dto.GameResultDTO",
+			["XPWon"] = xp,
+			["MoneyPrimaryWon"] = money
 		};
 	}
 

@@ -126,16 +126,17 @@ namespace UnityEngine
 			return result;
 		}
 
-		internal static void Send(Component component, string message)
+		internal static void Send(Component component, string message, object argument = null)
 		{
 			Type type = component.GetType();
-			string key = type.FullName + "." + message;
+			Type[] parameters = argument != null ? new[] { argument.GetType() } : Type.EmptyTypes;
+			string key = type.FullName + "." + message + parameters.Length;
 			MethodInfo method;
 			if (!s_messages.TryGetValue(key, out method))
 			{
 				for (Type t = type; method == null && t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
 				{
-					method = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+					method = t.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, parameters, null);
 				}
 				s_messages[key] = method;
 			}
@@ -145,7 +146,7 @@ namespace UnityEngine
 			}
 			try
 			{
-				method.Invoke(component, null);
+				method.Invoke(component, argument != null ? new[] { argument } : null);
 			}
 			catch (TargetInvocationException e)
 			{

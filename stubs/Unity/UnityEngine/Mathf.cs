@@ -12,6 +12,11 @@ namespace UnityEngine
 			return Math.Abs(f);
 		}
 
+		public static float Sin(float f)
+		{
+			return (float)Math.Sin(f);
+		}
+
 		public static int CeilToInt(float f)
 		{
 			return (int)Math.Ceiling(f);

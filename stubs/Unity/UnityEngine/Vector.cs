@@ -18,6 +18,25 @@ namespace UnityEngine
 			get { return new Vector2(0f, 0f); }
 		}
 
+		public float magnitude
+		{
+			get { return (float)System.Math.Sqrt(x * x + y * y); }
+		}
+
+		public Vector2 normalized
+		{
+			get
+			{
+				float length = magnitude;
+				return length > 1E-05f ? new Vector2(x / length, y / length) : zero;
+			}
+		}
+
+		public static float Dot(Vector2 a, Vector2 b)
+		{
+			return a.x * b.x + a.y * b.y;
+		}
+
 		public static implicit operator Vector3(Vector2 v)
 		{
 			return new Vector3(v.x, v.y, 0f);

@@ -1,0 +1,6 @@
+public enum BallStatus
+{
+	ALIVE,
+	MOVING,
+	PUTTED
+}
