@@ -11,6 +11,11 @@ public static class BMUI
 
 	public static bool IsPreloaderShowing { get; private set; }
 
+	public static bool IsPortrait
+	{
+		get { return Screen.height > Screen.width; }
+	}
+
 	public static void ShowPreloader()
 	{
 		IsPreloaderShowing = true;

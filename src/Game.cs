@@ -7,6 +7,7 @@ public class Game
 {
 	public string Key;
 	public int Type;
+	public Course Challenge;
 	public Level CurrLevel;
 	public int CurrLevelIndex;
 	public bool IsSpectating;

@@ -4,7 +4,13 @@
 public class GamePlayer
 {
 	public string Key;
+	public long GolfUID;
+	public string FacebookID;
 	public bool IsMainPlayer;
+	public bool PlayerHasLeft;
+	public bool PlayerHadEnoughEnergy = true;
+	public PlayerRank PlayerRank;
+	public int CurrLevel;
 	public int TotalScore;
 	// The solo-challenge score, in thousandths (see ToClientFloat).
 	public int TotalScoreIForSolo;
@@ -15,4 +21,5 @@ public class GamePlayer
 	public int GroupIndex;
 	public Ball Ball;
 	public PlayerScoresColoursBase Color = new PlayerScoresColoursBlue();
+	public GamePlayerBall PlayerBall = new GamePlayerBall();
 }

@@ -39,6 +39,7 @@ public class Main : MonoBehaviour
 		Catapult.DailyChallenge = new DailyChallengeCatapultConnection();
 		Catapult.Purchase = new PurchaseCatapultConnection();
 		Catapult.Promotion = new PromotionCatapultConnection();
+		Catapult.Game = new GameCatapultConnection();
 		if (Gem.Platform == RuntimePlatform.IPhonePlayer)
 		{
 			PurchaseManager = new PurchaseManagerIOS();
@@ -67,6 +68,9 @@ public class Main : MonoBehaviour
 		Gem.FSM.AddState(new StateResultsTieBreak());
 		Gem.FSM.AddState(new StateWaitForServerMsg());
 		Gem.FSM.AddState(new StateBallMoving());
+		Gem.FSM.AddState(new StatePlayersRoom());
+		Gem.FSM.AddState(new StateCleanUpGame());
+		Gem.FSM.AddState(new StateFriends());
 	}
 
 	public void OnDestroy()

@@ -12,6 +12,12 @@ public class Player : UserDTO
 	// -1 until the score is fetched from the server.
 	public int SpecialCollectGroupScore = -1;
 	public Game CurrGame;
+	public int CurrXP;
+	public PlayerStats Stats = new PlayerStats();
+	public PlayerChat Chat = new PlayerChat();
+	public PlayerFriends Friends = new PlayerFriends();
+	// False mutes the chat messages of the other players.
+	public bool ChatSetting = true;
 
 	public Player()
 	{

@@ -207,8 +207,8 @@ public class PlayersRoomUIController : UIControllerBase {
 			Gem.SoundManager.StopSFX();
 		}
 
-		if (m_startAnimEndGame != null) {
-			StopCoroutine(m_startAnimEndGame);
+		if (m_startAnimEndGame != null && Main.HasInstance) {
+			Main.instance.StopCoroutine(m_startAnimEndGame);
 		}
 		
 		if (m_startFireworksWithDelay != null) {
@@ -374,6 +374,8 @@ public class PlayersRoomUIController : UIControllerBase {
 		}
 		else if (!m_game.TypeAsGameType.IsAI()
 		         && !Main.instance.Player.Friends.HasFriend(gamePlayer.Key, gamePlayer.GolfUID, gamePlayer.FacebookID)) {
+			playerDisplayer.PlayerEndLevelDisplayer.SignalOnClickAddFriend -= _addOpponentToFriendsList;
+			playerDisplayer.PlayerEndLevelDisplayer.SignalOnClickAddFriend += _addOpponentToFriendsList;
 		}
 	}
 	
@@ -407,8 +409,8 @@ public class PlayersRoomUIController : UIControllerBase {
 		m_previousRank	= previousRank;
 		m_newRank		= newRank;
 		
-		// Always reset here, so only the AI branches' setting decides the AI flow.
-		m_isAIGame		= false;
+		// Games against the AI end through the AI end popup.
+		m_isAIGame		= m_game != null && m_game.TypeAsGameType.IsAI();
 		
 		// Setup XP bar
 		if (PlayersDisplayer != null
@@ -518,7 +520,7 @@ public class PlayersRoomUIController : UIControllerBase {
 	//-- End Game
 	private void _playEndGameAnim(float seconds) {
 		// Runs on Main's coroutine host, not on this component, so StopAllCoroutines here does not
-		// stop it; OnDestroy stops it by handle instead.
+		// stop it; OnDestroy stops it by handle on Main instead.
 		m_startAnimEndGame = Main.instance.StartCoroutine(_playEndGameStatusTween(seconds));
 	}
 	

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The "WaitForServerMsg" state: sends the finished game to the server and waits for what the
-/// player won, which it credits.
+/// player won, which it credits, then opens the players room on the finished game.
 /// </summary>
 public class StateWaitForServerMsg : State
 {
@@ -41,7 +41,20 @@ public class StateWaitForServerMsg : State
 			return;
 		}
 		GameResultDTO result = (GameResultDTO)dto.Attachment;
-		Main.instance.Player.MoneyPrimary += result.MoneyPrimaryWon;
+		Player player = Main.instance.Player;
+		player.MoneyPrimary += result.MoneyPrimaryWon;
+		player.CurrXP += result.XPWon;
+		player.PlayerRank = result.PlayerRank;
+		player.Stats.NumMastersCardVictories = result.NumMastersCardVictories;
 		Debug.Log("[WaitForServerMsg] won " + result.XPWon + " XP and " + result.MoneyPrimaryWon + " gold");
+
+		PlayersRoomParams roomParams = new PlayersRoomParams();
+		roomParams.PlayersRoomState = PlayersRoomState.END_GAME_ROOM;
+		roomParams.Game = player.CurrGame;
+		roomParams.XPWon = result.XPWon;
+		roomParams.MoneyPrimaryWon = result.MoneyPrimaryWon;
+		roomParams.CardsWonKeys = result.CardsWonKeys;
+		FSM.GetState<StatePlayersRoom>().PlayersRoomParams = roomParams;
+		FSM.ChangeState("PlayersRoom");
 	}
 }

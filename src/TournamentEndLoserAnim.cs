@@ -77,9 +77,9 @@ class TournamentEndLoserAnim
 
     public void StopAnim()
     {
-        // Sets the state directly, but the pending next state still overwrites it at the end of
-        // the next Update.
+        // The pending next state is cleared too, or the next Update would carry the animation on.
         m_state = State.IDLE;
+        m_nextState = State.IDLE;
     }
 
     public void Update()

@@ -10,6 +10,21 @@ public class Tracking
 		_track("link_facebook");
 	}
 
+	public void TrackAIBtnBack()
+	{
+		_track("ai_btn_back");
+	}
+
+	public void TrackAIBtnNewGame()
+	{
+		_track("ai_btn_new_game");
+	}
+
+	public void TrackInviteFriends(string stateName, int count, bool isFromFacebook)
+	{
+		_track("invite_friends " + stateName + " " + count + (isFromFacebook ? " facebook" : ""));
+	}
+
 	private static void _track(string eventName)
 	{
 		Debug.Log("[Tracking] " + eventName);

@@ -1,6 +1,8 @@
-// Stand-in for the game server's Catapult events: login and the Facebook accounts, the store's
-// promotion and purchases, finished games, the daily challenge, the special event's group and the card collection, each answered from the request and the players kept in
-// memory.
+// Stand-in for the game server's Catapult events: login, friends and the Facebook accounts, the
+// store's promotion and purchases, finished games and their chat, the daily challenge, the special
+// event's group and the card collection, each answered from the request and the players kept in
+// memory. What the server has to tell a player (a chat message) waits in the player's
+// notifications, which go with the next reply to that player (a ping asks for them).
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
@@ -15,7 +17,12 @@ public class CatapultEvents
 	private const int ERROR_NOT_ALLOWED = 4;
 	private const int ERROR_ALREADY_CLAIMED = 108;
 	private const int NUM_FAMILIES = 7;
+	private const int NOTCHES_PER_RANK = 3;
+	private const int NUM_RANKS = 10;
+	private const int FIRST_RANK_TO_LOSE_NOTCHES = 3;
 	private const int CARDS_TO_FINISH_FAMILY = 45;
+	private const int GAME_TYPE_AI = 2;
+	private const int GAME_TYPE_MASTERS = 4;
 	private const int PROMOTION_DISCOUNT = 50;
 	private const int PROMOTION_HOURS = 24;
 	// A new player starts with enough collection points to complete one family.
@@ -25,6 +32,7 @@ public class CatapultEvents
 
 	private readonly ServerData m_data;
 	private readonly List<ServerPlayer> m_players = new List<ServerPlayer>();
+	private readonly Dictionary<string, List<string>> m_gamePlayers = new Dictionary<string, List<string>>();
 
 	public CatapultEvents(ServerData data)
 	{
@@ -44,6 +52,11 @@ public class CatapultEvents
 		public int SpecialScore;
 		public int XP;
 		public long MoneyPrimary;
+		public int RankID;
+		public int Notches;
+		public int NumMastersCardVictories;
+		public List<string> Friends = new List<string>();
+		public JArray Notifications = new JArray();
 		public int GOCPoints = NEW_PLAYER_GOC_POINTS;
 		public int[,] GOCCounts = new int[NUM_FAMILIES, 3];
 		public bool[] FamilyClaimed = new bool[NUM_FAMILIES];
@@ -66,51 +79,71 @@ public class CatapultEvents
 	{
 		string name = (string)request["event"];
 		JObject attachment = request["attachment"] as JObject;
+		ServerPlayer player = null;
+		JObject reply;
 		try
 		{
 			if (name == EVENTS + "user.Login")
 			{
 				return _reply(_login(attachment));
 			}
-			ServerPlayer player = m_players.Find(p => p.SessionToken != null && p.SessionToken == (string)request["session"]);
+			player = m_players.Find(p => p.SessionToken != null && p.SessionToken == (string)request["session"]);
 			if (player == null)
 			{
 				throw new EventError(ERROR_NOT_LOGGED_IN, "not logged in");
 			}
-			switch (name)
-			{
-			case EVENTS + "promotion.NotifyNewPromotion":
-				return _reply(_commercialPromotion(player));
-			case EVENTS + "purchase.VerifyPurchase":
-				player.PurchasesToVerify.Add(attachment);
-				return _reply(player.PurchasesToVerify.Count);
-			case EVENTS + "game.FinishGame":
-				return _reply(_finishGame(player, (JArray)attachment["Scores"]));
-			case EVENTS + "user.CheckFBExist":
-				return _reply(_facebookOwner((string)attachment["FacebookID"]) != null);
-			case EVENTS + "user.MergeFBAccount":
-				return _reply(_mergeFBAccount((string)attachment["FacebookID"]));
-			case EVENTS + "user.LinkFBAccount":
-				return _reply(_linkFBAccount(player, (string)attachment["FacebookID"]));
-			case EVENTS + "dailychallenge.SubmitDailyChallengeScore":
-				return _reply(_submitDailyChallengeScore(player, (int)attachment["Day"], (int)attachment["Score"]));
-			case EVENTS + "specials.GetSpecialCollectGroup":
-				return _reply(_specialCollectGroup(player));
-			case EVENTS + "specials.GetSpecialCollectGroupScore":
-				return _reply(player.SpecialScore);
-			case EVENTS + "gameofcrowns.GetPlayerGOCCards":
-				return _reply(_playerGOCCards(player));
-			case EVENTS + "gameofcrowns.BuyGOCCards":
-				return _reply(_buyGOCCards(player, (string)attachment["CardKey"], (int)attachment["Amount"]));
-			case EVENTS + "gameofcrowns.ClaimGOCPrize":
-				return _reply(_claimGOCPrize(player, (int)attachment["Family"]));
-			default:
-				throw new EventError(ERROR_UNKNOWN_EVENT, "unknown event " + name);
-			}
+			reply = _handle(player, name, attachment);
 		}
 		catch (EventError error)
 		{
-			return new JObject { ["error"] = new JObject { ["Type"] = error.Type, ["Message"] = error.Message, ["Data"] = error.Data } };
+			reply = new JObject { ["error"] = new JObject { ["Type"] = error.Type, ["Message"] = error.Message, ["Data"] = error.Data } };
+		}
+		if (player != null)
+		{
+			reply["notifications"] = player.Notifications;
+			player.Notifications = new JArray();
+		}
+		return reply;
+	}
+
+	private JObject _handle(ServerPlayer player, string name, JObject attachment)
+	{
+		switch (name)
+		{
+		case EVENTS + "user.Ping":
+			return _reply(null);
+		case EVENTS + "user.AddFriend":
+			return _reply(_addFriend(player, (string)attachment["Key"]));
+		case EVENTS + "game.PlayerSendChatMsg":
+			_relayChat(player, (string)attachment["GameKey"], (int)attachment["MsgType"]);
+			return _reply(null);
+		case EVENTS + "promotion.NotifyNewPromotion":
+			return _reply(_commercialPromotion(player));
+		case EVENTS + "purchase.VerifyPurchase":
+			player.PurchasesToVerify.Add(attachment);
+			return _reply(player.PurchasesToVerify.Count);
+		case EVENTS + "game.FinishGame":
+			return _reply(_finishGame(player, (string)attachment["GameKey"], (int)attachment["Type"], (JArray)attachment["Scores"]));
+		case EVENTS + "user.CheckFBExist":
+			return _reply(_facebookOwner((string)attachment["FacebookID"]) != null);
+		case EVENTS + "user.MergeFBAccount":
+			return _reply(_mergeFBAccount((string)attachment["FacebookID"]));
+		case EVENTS + "user.LinkFBAccount":
+			return _reply(_linkFBAccount(player, (string)attachment["FacebookID"]));
+		case EVENTS + "dailychallenge.SubmitDailyChallengeScore":
+			return _reply(_submitDailyChallengeScore(player, (int)attachment["Day"], (int)attachment["Score"]));
+		case EVENTS + "specials.GetSpecialCollectGroup":
+			return _reply(_specialCollectGroup(player));
+		case EVENTS + "specials.GetSpecialCollectGroupScore":
+			return _reply(player.SpecialScore);
+		case EVENTS + "gameofcrowns.GetPlayerGOCCards":
+			return _reply(_playerGOCCards(player));
+		case EVENTS + "gameofcrowns.BuyGOCCards":
+			return _reply(_buyGOCCards(player, (string)attachment["CardKey"], (int)attachment["Amount"]));
+		case EVENTS + "gameofcrowns.ClaimGOCPrize":
+			return _reply(_claimGOCPrize(player, (int)attachment["Family"]));
+		default:
+			throw new EventError(ERROR_UNKNOWN_EVENT, "unknown event " + name);
 		}
 	}
 
@@ -139,6 +172,10 @@ public class CatapultEvents
 			["GolfUID"] = player.GolfUID,
 			["SessionToken"] = player.SessionToken,
 			["FacebookID"] = player.FacebookID,
+			["CurrXP"] = player.XP,
+			["MoneyPrimary"] = player.MoneyPrimary,
+			["PlayerRank"] = _playerRank(player),
+			["Stats"] = new JObject { ["NumMastersCardVictories"] = player.NumMastersCardVictories },
 			["DailyChallenge"] = new JObject
 			{
 				["ServerClassName"] = MODEL + "user.PlayerDailyChallenge",
@@ -148,12 +185,21 @@ public class CatapultEvents
 		};
 	}
 
-	// XP for every player beaten and the game played; gold for the winner, for every player beaten.
-	private JObject _finishGame(ServerPlayer player, JArray scores)
+	private static JObject _playerRank(ServerPlayer player)
+	{
+		return new JObject { ["RankID"] = player.RankID, ["Notches"] = player.Notches };
+	}
+
+	// XP for every player beaten and the game played. The winner gets gold and a card for every
+	// player beaten, a notch (a rank every NOTCHES_PER_RANK) and, in Masters and AI games, a
+	// victory; a loser loses a notch from FIRST_RANK_TO_LOSE_NOTCHES up.
+	private JObject _finishGame(ServerPlayer player, string gameKey, int type, JArray scores)
 	{
 		JToken own = null;
+		List<string> keys = new List<string>();
 		foreach (JToken score in scores)
 		{
+			keys.Add((string)score["Key"]);
 			if ((string)score["Key"] == player.Key)
 			{
 				own = score;
@@ -163,16 +209,80 @@ public class CatapultEvents
 		{
 			throw new EventError(ERROR_BAD_REQUEST, "the player did not play this game");
 		}
+		m_gamePlayers[gameKey] = keys;
+		bool hasWon = (int)own["FinalPosition"] == 0;
 		int beaten = scores.Count - 1 - (int)own["FinalPosition"];
 		int xp = 10 + 10 * beaten;
-		int money = (int)own["FinalPosition"] == 0 ? 100 * beaten : 0;
+		int money = hasWon ? 100 * beaten : 0;
+		JArray cards = new JArray();
+		List<string> cardKeys = new List<string>(m_data.Cards.Keys);
+		for (int i = 0; hasWon && i < beaten && cardKeys.Count > 0; i++)
+		{
+			cards.Add(cardKeys[i % cardKeys.Count]);
+		}
 		player.XP += xp;
 		player.MoneyPrimary += money;
+		int notches = player.RankID * NOTCHES_PER_RANK + player.Notches + (hasWon ? 1 : (player.RankID >= FIRST_RANK_TO_LOSE_NOTCHES ? -1 : 0));
+		notches = Math.Max(0, Math.Min(notches, NUM_RANKS * NOTCHES_PER_RANK - 1));
+		player.RankID = notches / NOTCHES_PER_RANK;
+		player.Notches = notches % NOTCHES_PER_RANK;
+		if (hasWon && (type == GAME_TYPE_AI || type == GAME_TYPE_MASTERS))
+		{
+			player.NumMastersCardVictories++;
+		}
 		return new JObject
 		{
 			["ServerClassName"] = EVENTS + "game.dto.GameResultDTO",
 			["XPWon"] = xp,
-			["MoneyPrimaryWon"] = money
+			["MoneyPrimaryWon"] = money,
+			["CardsWonKeys"] = cards,
+			["PlayerRank"] = _playerRank(player),
+			["NumMastersCardVictories"] = player.NumMastersCardVictories
+		};
+	}
+
+	// A chat message of a game goes to each of the game's players, its sender too.
+	private void _relayChat(ServerPlayer player, string gameKey, int msgType)
+	{
+		List<string> keys;
+		if (gameKey == null || !m_gamePlayers.TryGetValue(gameKey, out keys) || !keys.Contains(player.Key))
+		{
+			throw new EventError(ERROR_BAD_REQUEST, "not a player of game " + gameKey);
+		}
+		foreach (ServerPlayer member in m_players.FindAll(p => keys.Contains(p.Key)))
+		{
+			member.Notifications.Add(new JObject
+			{
+				["event"] = EVENTS + "game.NotifyChat",
+				["attachment"] = new JObject
+				{
+					["ServerClassName"] = EVENTS + "game.dto.ChatMsgDTO",
+					["GameKey"] = gameKey,
+					["FromKey"] = player.Key,
+					["MsgType"] = msgType
+				}
+			});
+		}
+	}
+
+	private JObject _addFriend(ServerPlayer player, string key)
+	{
+		ServerPlayer friend = m_players.Find(p => p.Key == key);
+		if (friend == null || friend == player)
+		{
+			throw new EventError(ERROR_BAD_REQUEST, "no player " + key + " to add");
+		}
+		if (!player.Friends.Contains(key))
+		{
+			player.Friends.Add(key);
+		}
+		return new JObject
+		{
+			["ServerClassName"] = MODEL + "user.UserDTO",
+			["Key"] = friend.Key,
+			["GolfUID"] = friend.GolfUID,
+			["FacebookID"] = friend.FacebookID,
+			["PlayerRank"] = _playerRank(friend)
 		};
 	}
 

@@ -1,5 +1,5 @@
 // Stand-in for the game server's own data: the prizes, the daily-challenge days, the collection
-// cards and the store products, read from the game's data files.
+// cards, the cards and the store products, read from the game's data files.
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json.Linq;
@@ -10,6 +10,7 @@ public class ServerData
 	public readonly Dictionary<int, JObject> DailyChallenges = new Dictionary<int, JObject>();
 	public readonly Dictionary<string, JObject> GOCCards = new Dictionary<string, JObject>();
 	public readonly JArray StoreProducts;
+	public readonly Dictionary<string, JObject> Cards = new Dictionary<string, JObject>();
 
 	public ServerData(string folder)
 	{
@@ -18,6 +19,10 @@ public class ServerData
 			Prizes[(string)prize["Key"]] = prize;
 		}
 		StoreProducts = JArray.Parse(File.ReadAllText(Path.Combine(folder, "StoreProduct.json")));
+		foreach (JObject card in JArray.Parse(File.ReadAllText(Path.Combine(folder, "Card.json"))))
+		{
+			Cards[(string)card["Key"]] = card;
+		}
 		foreach (JObject day in _entities(folder, "DailyChallengesJSON.json"))
 		{
 			DailyChallenges[(int)day["Day"]] = day;

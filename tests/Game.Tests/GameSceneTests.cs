@@ -16,7 +16,7 @@ public class GameSceneTests : EngineTest
 		loader.SignalOnLevelsLoaded += loaded => levels = loaded;
 		loader.Load(new List<string> { "Level682" });
 		RunUntil(() => levels != null);
-		player.CurrGame = new Game { Key = "Game.1", Type = (int)type, CurrLevel = levels[0] };
+		player.CurrGame = new Game { Key = "Game.1", Type = (int)type, CurrLevel = levels[0], Challenge = new Course { Key = "Course.Pines", NumPlayers = 4 } };
 		return player.CurrGame;
 	}
 
@@ -38,12 +38,13 @@ public class GameSceneTests : EngineTest
 		GamePlayer other = _addPlayer(game, "Player.Other", 0.4f, 1);
 
 		Gem.FSM.ChangeState("InitTieBreakResult");
+		CameraController camera = BMUI.PlayGameObjs.MainCamera;
 		RunUntil(() => Main.instance.Player.MoneyPrimary == 100);
 
-		Assert.Equal(new[] { "InitTieBreakResult", "ZoomTieBreak", "ShowTieBreakMarkers", "ResultsTieBreak", "WaitForServerMsg" }, m_states);
+		Assert.Equal(new[] { "InitTieBreakResult", "ZoomTieBreak", "ShowTieBreakMarkers", "ResultsTieBreak", "WaitForServerMsg", "PlayersRoom" }, m_states);
 		Assert.Equal("1/2", main.Ball.TieBreakMarker.TxtRank.text);
 		Assert.Equal("2/2", other.Ball.TieBreakMarker.TxtRank.text);
-		Assert.Equal(52f, BMUI.PlayGameObjs.MainCamera.Zoom);
+		Assert.Equal(52f, camera.Zoom);
 	}
 
 	[Fact]
@@ -57,6 +58,7 @@ public class GameSceneTests : EngineTest
 
 		Gem.FSM.ChangeState("InitTieBreakResult");
 		GameUIController ui = (GameUIController)BMUI.CurrController;
+		CameraController camera = BMUI.PlayGameObjs.MainCamera;
 		Gem.FSM.ChangeState("ZoomTieBreak", new List<string> { "ShowTieBreakGhost", "ZoomTieBreak" });
 		RunUntil(() => Gem.FSM.CurrState.Name == "ShowTieBreakGhost");
 		Assert.Equal("11.00", ui.TieBreakUI.TxtSoloTieBreakScore.text);
@@ -66,7 +68,7 @@ public class GameSceneTests : EngineTest
 		RunUntil(() => Gem.FSM.CurrState.Name == "WaitForServerMsg");
 
 		Assert.Equal(12345.ToClientFloat().FormatFloat(), ui.TieBreakUI.TxtSoloTieBreakScore.text);
-		Assert.Equal(100f, BMUI.PlayGameObjs.MainCamera.Zoom);
+		Assert.Equal(100f, camera.Zoom);
 	}
 
 	[Theory]

@@ -11,19 +11,24 @@ namespace ObvoVan.Gem
 	/// The connection to the game server, held as Gem.Catapult and Main.instance.Catapult, with the
 	/// connection groups. An event is posted as JSON {event, session, attachment}, one at a time in
 	/// order; the reply {attachment | error} is handled on the main thread in a later frame, by the
-	/// callback given to Publish or else by the one added for the event. The server's address is
-	/// read from the setting file Resources/Settings/Server.
+	/// callback given to Publish or else by the one added for the event. A reply also brings the
+	/// server's notifications {event, attachment}, handled by the callbacks added for them; while
+	/// logged in, a ping every PING_TIME_S (real time) asks for them. The server's address is read from the
+	/// setting file Resources/Settings/Server.
 	/// </summary>
 	public class CatapultClient
 	{
 		private const string M_SETTINGS_PATH = "Settings/Server";
 		private const int M_ERROR_NO_CONNECTION = -1;
+		private const string M_EVENT_PING = "com.obvovan.masters.server.event.user.Ping";
+		public const float PING_TIME_S = 1f;
 		private static Dictionary<string, Type> s_types;
 
 		private readonly string m_url;
 		private readonly Dictionary<string, Action<CEventDTO>> m_callbacks = new Dictionary<string, Action<CEventDTO>>();
 		private readonly List<KeyValuePair<int, Action>> m_replies = new List<KeyValuePair<int, Action>>();
 		private Task m_sending = Task.CompletedTask;
+		private DateTime m_lastPublishTime;
 
 		public SpecialCatapultConnection Special;
 		public GOCCatapultConnection GameOfCrowns;
@@ -31,6 +36,7 @@ namespace ObvoVan.Gem
 		public UserCatapultConnection User;
 		public PurchaseCatapultConnection Purchase;
 		public PromotionCatapultConnection Promotion;
+		public GameCatapultConnection Game;
 
 		public CatapultClient()
 		{
@@ -70,6 +76,7 @@ namespace ObvoVan.Gem
 			request["attachment"] = attachment != null ? JObject.FromObject(attachment) : null;
 			HttpClient connection = Connect;
 			int frame = Time.frameCount;
+			m_lastPublishTime = DateTime.UtcNow;
 			m_sending = m_sending.ContinueWith(task => _send(connection, request.ToString(), eventName, callback, frame));
 		}
 
@@ -86,6 +93,10 @@ namespace ObvoVan.Gem
 		/// <summary>Handles the replies that have arrived, on the main thread (Gem calls it each frame).</summary>
 		public void Update()
 		{
+			if (SessionToken != null && (DateTime.UtcNow - m_lastPublishTime).TotalSeconds >= PING_TIME_S)
+			{
+				Publish(M_EVENT_PING, null, dto => { });
+			}
 			List<Action> ready = new List<Action>();
 			lock (m_replies)
 			{
@@ -146,6 +157,23 @@ namespace ObvoVan.Gem
 			{
 				m_callbacks.TryGetValue(eventName, out handler);
 			}
+			_handle(dto, handler);
+			JArray notifications = json["notifications"] as JArray;
+			if (notifications != null)
+			{
+				foreach (JObject notification in notifications)
+				{
+					Action<CEventDTO> notified;
+					if (m_callbacks.TryGetValue((string)notification["event"], out notified))
+					{
+						_handle(new CEventDTO { Attachment = _read(notification["attachment"]) }, notified);
+					}
+				}
+			}
+		}
+
+		private static void _handle(CEventDTO dto, Action<CEventDTO> handler)
+		{
 			if (handler != null)
 			{
 				handler(dto);

@@ -53,6 +53,7 @@ namespace UnityEngine
 				Step(coroutines[i]);
 			}
 			s_coroutines.RemoveAll(c => c.m_done);
+			Input.EndFrame();
 			EndFrame();
 		}
 

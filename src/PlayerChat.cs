@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The chat messages the player has received; a message lives for LIFE_TIME_S seconds.
+/// </summary>
+public class PlayerChat
+{
+	public const float LIFE_TIME_S = 5f;
+
+	private readonly List<ChatMessage> m_messages = new List<ChatMessage>();
+
+	public void AddMessage(ChatMsgType msgType, string fromKey)
+	{
+		m_messages.Add(new ChatMessage { msgType = msgType, fromKey = fromKey, time = Time.time });
+	}
+
+	public List<ChatMessage> GetLivingMessages()
+	{
+		m_messages.RemoveAll(message => Time.time - message.time > LIFE_TIME_S);
+		return new List<ChatMessage>(m_messages);
+	}
+}

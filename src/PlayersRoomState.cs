@@ -1,0 +1,5 @@
+public enum PlayersRoomState
+{
+	NONE,
+	END_GAME_ROOM
+}
