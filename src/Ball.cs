@@ -7,11 +7,17 @@ public class Ball : MonoBehaviour
 {
 	public TieBreakMarker TieBreakMarker;
 	public int CurrNumItemsCollected;
+	public int CurrNumShots;
 	public Vector2 LastForceHit;
+	// Where the ball stopped after the last shot.
+	public Vector2 LastPosition;
 
 	private BallStatus m_status;
 
 	public event SignalOnStatusChangeHandler SignalOnStatusChange;
+	public event SignalOnAimHandler SignalOnAim;
+
+	public ShootController ShootController { get; private set; }
 
 	public BallStatus Status
 	{
@@ -29,11 +35,22 @@ public class Ball : MonoBehaviour
 	public void Awake()
 	{
 		gameObject.tag = "Ball";
+		ShootController = gameObject.AddComponent<ShootController>();
 	}
 
 	public void OnDestroy()
 	{
 		SignalOnStatusChange = null;
+		SignalOnAim = null;
+	}
+
+	/// <summary>The shot is being aimed this way, with this force.</summary>
+	public void Aimed(Vec3Int direction, int force)
+	{
+		if (SignalOnAim != null)
+		{
+			SignalOnAim(direction, force);
+		}
 	}
 
 	/// <summary>Shows the ball's place (rank 0 is the closest) among the count in the tie-break target.</summary>
@@ -43,4 +60,6 @@ public class Ball : MonoBehaviour
 	}
 
 	public delegate void SignalOnStatusChangeHandler(BallStatus status);
+
+	public delegate void SignalOnAimHandler(Vec3Int direction, int force);
 }

@@ -17,10 +17,13 @@ public class CameraController : MonoBehaviour
 
 	public bool IsManagingZoom { get; private set; }
 
+	public Camera camera { get; private set; }
+
 	public float Zoom { get; private set; } = M_DEFAULT_ZOOM;
 
 	public void Awake()
 	{
+		camera = gameObject.AddComponent<Camera>();
 		m_tween = new Tween(gameObject);
 		m_tween.SignalOnFinished += _onZoomFinished;
 	}

@@ -4,10 +4,10 @@ using System.IO;
 using System.Globalization;
 
 /// <summary>
-/// A level: a grid of Cols by Rows tiles of TileSizeUnity world units, with its walls. It reads
-/// from text lines, "name:Display name", "size:cols,rows,tileSize", "wall:x,y,x,y,x,y,..." and
-/// "circle:cx,cy,r" (walls in map units scaled by ten, see Map.cs), or from the binary form of a
-/// level file: a version (1), the number of lines, then the lines.
+/// A level: a grid of Cols by Rows tiles of TileSizeUnity world units, with its walls and hole. It
+/// reads from text lines, "name:Display name", "size:cols,rows,tileSize", "hole:x,y",
+/// "wall:x,y,x,y,x,y,..." and "circle:cx,cy,r" (positions in map units scaled by ten, see Map.cs),
+/// or from the binary form of a level file: a version (1), the number of lines, then the lines.
 /// </summary>
 public class Level
 {
@@ -17,6 +17,7 @@ public class Level
 	public LevelStatus Status;
 	public List<Wall> Walls = new List<Wall>();
 	public List<WallCircular> WallsCircular = new List<WallCircular>();
+	public UnityEngine.Vector2 HolePos;
 
 	private Tile[,] m_tiles;
 
@@ -77,6 +78,14 @@ public class Level
 				{
 					return false;
 				}
+				break;
+			case "hole":
+				WallCircular hole = new WallCircular();
+				if (!hole.FromFileStrV0(value + ",0"))
+				{
+					return false;
+				}
+				HolePos = hole.Center;
 				break;
 			case "wall":
 				Wall wall = new Wall();

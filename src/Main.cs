@@ -14,6 +14,8 @@ public class Main : MonoBehaviour
 		get { return instance != null; }
 	}
 
+	private const string TUTORIAL_COURSE = "Course.Tutorial";
+
 	public MainSounds MainSounds;
 
 	public Player Player { get; set; }
@@ -23,6 +25,8 @@ public class Main : MonoBehaviour
 	public Tracking Tracking { get; private set; }
 
 	public PurchaseManager PurchaseManager { get; private set; }
+
+	public Tutorial Tutorial { get; set; }
 
 	public CatapultClient Catapult
 	{
@@ -53,6 +57,26 @@ public class Main : MonoBehaviour
 		Gem.FSM.ChangeState("Login");
 	}
 
+	public void Update()
+	{
+		if (Tutorial != null)
+		{
+			Tutorial.Update();
+		}
+	}
+
+	/// <summary>Starts the first-time player's tutorial game on the tutorial course.</summary>
+	public void StartTutorial()
+	{
+		Game game = new Game();
+		game.Key = "Game.Tutorial." + Player.Key;
+		game.Challenge = LocalDB.Get<Course>(TUTORIAL_COURSE);
+		game.Players.Add(new GamePlayer { Key = Player.Key, IsMainPlayer = true });
+		Player.CurrGame = game;
+		Tutorial = new Tutorial();
+		Gem.FSM.ChangeState("BuildLevel");
+	}
+
 	private void _registerStates()
 	{
 		Gem.FSM.AddState(new StateError());
@@ -71,6 +95,8 @@ public class Main : MonoBehaviour
 		Gem.FSM.AddState(new StatePlayersRoom());
 		Gem.FSM.AddState(new StateCleanUpGame());
 		Gem.FSM.AddState(new StateFriends());
+		Gem.FSM.AddState(new StateBuildLevel());
+		Gem.FSM.AddState(new StateChooseStartingPoint());
 	}
 
 	public void OnDestroy()

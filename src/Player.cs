@@ -16,6 +16,7 @@ public class Player : UserDTO
 	public PlayerStats Stats = new PlayerStats();
 	public PlayerChat Chat = new PlayerChat();
 	public PlayerFriends Friends = new PlayerFriends();
+	public PlayerCards Cards = new PlayerCards();
 	// False mutes the chat messages of the other players.
 	public bool ChatSetting = true;
 

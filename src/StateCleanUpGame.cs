@@ -12,6 +12,11 @@ public class StateCleanUpGame : State
 
 	public override void Begin(object arg)
 	{
+		if (Main.instance.Tutorial != null)
+		{
+			Main.instance.Tutorial.Destroy();
+			Main.instance.Tutorial = null;
+		}
 		Player player = Main.instance.Player;
 		if (player != null)
 		{

@@ -46,6 +46,7 @@ public class StateWaitForServerMsg : State
 		player.CurrXP += result.XPWon;
 		player.PlayerRank = result.PlayerRank;
 		player.Stats.NumMastersCardVictories = result.NumMastersCardVictories;
+		player.Cards.Keys.AddRange(result.CardsWonKeys);
 		Debug.Log("[WaitForServerMsg] won " + result.XPWon + " XP and " + result.MoneyPrimaryWon + " gold");
 
 		PlayersRoomParams roomParams = new PlayersRoomParams();

@@ -10,6 +10,11 @@ public class Tracking
 		_track("link_facebook");
 	}
 
+	public void TrackTutoFinishState(TutoState state, int numShots)
+	{
+		_track("tuto_finish " + state.ToTrackingString() + " shots " + numShots);
+	}
+
 	public void TrackAIBtnBack()
 	{
 		_track("ai_btn_back");

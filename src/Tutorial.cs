@@ -640,7 +640,6 @@ public class Tutorial
 			if (card == null)
 			{
 				// Go to Get Card state
-				m_state += 1;
 				_nextState();
 				return;
 			}
@@ -681,6 +680,8 @@ public class Tutorial
 			m_tutoUI.BGInstructions.transform.localScale = new Vector3(-1, 1, 1);
 			m_tutoUI.TxtInstructions.transform.localScale = new Vector3(-1, 1, 1);
 			m_tutoUI.TxtBtnStart.transform.localScale = new Vector3(-1, 1, 1);
+			
+			m_tutoUI.SignalOnStart += _nextState;
 			
 			// Instructions
 			m_tutoUI.TxtInstructions.text = Gem.Localise.Get(LocaliseConstants.TUTO_INSTRUCTIONS_FINISHED);

@@ -56,6 +56,7 @@ public class CatapultEvents
 		public int Notches;
 		public int NumMastersCardVictories;
 		public List<string> Friends = new List<string>();
+		public List<string> Cards = new List<string>();
 		public JArray Notifications = new JArray();
 		public int GOCPoints = NEW_PLAYER_GOC_POINTS;
 		public int[,] GOCCounts = new int[NUM_FAMILIES, 3];
@@ -162,6 +163,8 @@ public class CatapultEvents
 			player.GolfUID = 1000 + m_players.Count;
 			player.Key = "Player." + player.GolfUID;
 			player.SessionToken = Guid.NewGuid().ToString("N");
+			// A new player is welcomed with the first card.
+			player.Cards.Add(new List<string>(m_data.Cards.Keys)[0]);
 			m_players.Add(player);
 		}
 		player.LoginTS = (long)(DateTime.UtcNow - EPOCH).TotalMilliseconds;
@@ -176,6 +179,7 @@ public class CatapultEvents
 			["MoneyPrimary"] = player.MoneyPrimary,
 			["PlayerRank"] = _playerRank(player),
 			["Stats"] = new JObject { ["NumMastersCardVictories"] = player.NumMastersCardVictories },
+			["Cards"] = new JObject { ["Keys"] = new JArray(player.Cards) },
 			["DailyChallenge"] = new JObject
 			{
 				["ServerClassName"] = MODEL + "user.PlayerDailyChallenge",
@@ -222,6 +226,7 @@ public class CatapultEvents
 		}
 		player.XP += xp;
 		player.MoneyPrimary += money;
+		player.Cards.AddRange(cards.ToObject<List<string>>());
 		int notches = player.RankID * NOTCHES_PER_RANK + player.Notches + (hasWon ? 1 : (player.RankID >= FIRST_RANK_TO_LOSE_NOTCHES ? -1 : 0));
 		notches = Math.Max(0, Math.Min(notches, NUM_RANKS * NOTCHES_PER_RANK - 1));
 		player.RankID = notches / NOTCHES_PER_RANK;

@@ -7,6 +7,11 @@ namespace UnityEngine.UI
 	public class Graphic : UIBehaviour
 	{
 		public Color color = Color.white;
+
+		public RectTransform rectTransform
+		{
+			get { return (RectTransform)transform; }
+		}
 	}
 
 	public class MaskableGraphic : Graphic

@@ -17,6 +17,16 @@ namespace UnityEngine
 			return (float)Math.Sin(f);
 		}
 
+		public static float Sqrt(float f)
+		{
+			return (float)Math.Sqrt(f);
+		}
+
+		public static int RoundToInt(float f)
+		{
+			return (int)Math.Round(f, MidpointRounding.ToEven);
+		}
+
 		public static int CeilToInt(float f)
 		{
 			return (int)Math.Ceiling(f);

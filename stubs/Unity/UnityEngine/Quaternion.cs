@@ -21,6 +21,15 @@ namespace UnityEngine
 			get { return new Quaternion(0f, 0f, 0f, 1f); }
 		}
 
+		/// <summary>A rotation of angle degrees around the axis.</summary>
+		public static Quaternion AngleAxis(float angle, Vector3 axis)
+		{
+			float length = (float)System.Math.Sqrt(axis.x * axis.x + axis.y * axis.y + axis.z * axis.z);
+			double half = angle * System.Math.PI / 360.0;
+			float s = (float)System.Math.Sin(half) / length;
+			return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)System.Math.Cos(half));
+		}
+
 		public static Quaternion Inverse(Quaternion q)
 		{
 			return new Quaternion(-q.x, -q.y, -q.z, q.w);

@@ -1,6 +1,10 @@
 // Stand-in for UnityEngine.Resources and TextAsset: reads the files of the game's Resources folder
-// (src/Resources, copied beside the program); a path is given without its extension.
+// (src/Resources, copied beside the program); a path is given without its extension. A prefab is a
+// ".prefab" file naming, as JSON, the components of its object and of its children
+// ({"components": [...], "children": [{"name", "components", "children"}]}); a prefab path with
+// no file gives a blank object named after it. Prefabs are assets, outside the scene.
 using System.IO;
+using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
@@ -14,7 +18,38 @@ namespace UnityEngine
 		public static Object Load(string path)
 		{
 			string file = Find(path);
-			return file != null ? Read(file) : null;
+			if (file == null)
+			{
+				return path.StartsWith("Prefabs/") ? new GameObject(Path.GetFileName(path), false) : null;
+			}
+			return file.EndsWith(".prefab") ? Prefab(Path.GetFileNameWithoutExtension(file), JObject.Parse(File.ReadAllText(file))) : Read(file);
+		}
+
+		private static GameObject Prefab(string name, JObject description)
+		{
+			GameObject go = new GameObject(name, false);
+			foreach (JToken component in description["components"] ?? new JArray())
+			{
+				go.AddComponent(FindType((string)component));
+			}
+			foreach (JObject child in description["children"] ?? new JArray())
+			{
+				Prefab((string)child["name"], child).transform.SetParent(go.transform, false);
+			}
+			return go;
+		}
+
+		private static System.Type FindType(string name)
+		{
+			foreach (System.Reflection.Assembly assembly in System.AppDomain.CurrentDomain.GetAssemblies())
+			{
+				System.Type type = assembly.GetType(name) ?? assembly.GetType("UnityEngine." + name);
+				if (type != null)
+				{
+					return type;
+				}
+			}
+			throw new System.ArgumentException("no component type " + name);
 		}
 
 		/// <summary>Reads the file at once; the request is done when it is yielded on.</summary>
