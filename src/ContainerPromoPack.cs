@@ -57,14 +57,12 @@ public class ContainerPromoPack : NotificationDisplayer
             // Example: a start at 10:00 UTC lasting 24 hours ends at 10:00 UTC the next day.
             DateTime endTime            = startTime.AddHours(m_commercialPromotion.DurationInHours);
 
-            // Compares against local DateTime.Now; whether that matches the UTC start depends on
-            // what FromUTCMSTimestamp returns.
+            // FromUTCMSTimestamp gives local time, as DateTime.Now is.
             m_timeSpanRemaining         = endTime.Subtract(System.DateTime.Now);
 
             m_txtTimeWithTags           = Localise.Get(LocaliseConstants.POPUP_PROMO_TIME_REMAINING_MINI);
-            // Only Hours, Minutes and Seconds are shown, so whole days are left out: 26 hours
-            // remaining shows as 02 hours.
-            TxtTimeRemaining.text       = m_txtTimeWithTags.Replace(LocaliseConstants.POPUP_PROMO_TIME_REMAINING_MINI_TAG_HOURS, m_timeSpanRemaining.Hours.GetTimeNumberFormat());
+            // Whole days count in the hours: 26 hours remaining shows as 26 hours.
+            TxtTimeRemaining.text       = m_txtTimeWithTags.Replace(LocaliseConstants.POPUP_PROMO_TIME_REMAINING_MINI_TAG_HOURS, ((int)m_timeSpanRemaining.TotalHours).GetTimeNumberFormat());
             TxtTimeRemaining.text       = TxtTimeRemaining.text.Replace(LocaliseConstants.POPUP_PROMO_TIME_REMAINING_MINI_TAG_MIN, m_timeSpanRemaining.Minutes.GetTimeNumberFormat());
             TxtTimeRemaining.text       = TxtTimeRemaining.text.Replace(LocaliseConstants.POPUP_PROMO_TIME_REMAINING_MINI_TAG_SEC, m_timeSpanRemaining.Seconds.GetTimeNumberFormat());
             
@@ -134,7 +132,7 @@ public class ContainerPromoPack : NotificationDisplayer
         if (m_currentTime >= 1f)
         {
             m_timeSpanRemaining = m_timeSpanRemaining.Subtract(TimeSpan.FromSeconds(1));
-            TxtTimeRemaining.text = m_txtTimeWithTags.Replace(LocaliseConstants.POPUP_PROMO_TIME_REMAINING_MINI_TAG_HOURS, m_timeSpanRemaining.Hours.GetTimeNumberFormat());
+            TxtTimeRemaining.text = m_txtTimeWithTags.Replace(LocaliseConstants.POPUP_PROMO_TIME_REMAINING_MINI_TAG_HOURS, ((int)m_timeSpanRemaining.TotalHours).GetTimeNumberFormat());
             TxtTimeRemaining.text = TxtTimeRemaining.text.Replace(LocaliseConstants.POPUP_PROMO_TIME_REMAINING_MINI_TAG_MIN, m_timeSpanRemaining.Minutes.GetTimeNumberFormat());
             TxtTimeRemaining.text = TxtTimeRemaining.text.Replace(LocaliseConstants.POPUP_PROMO_TIME_REMAINING_MINI_TAG_SEC, m_timeSpanRemaining.Seconds.GetTimeNumberFormat());
 

@@ -16,4 +16,5 @@ public class MainSounds : MonoBehaviour
 	public AudioClip SOUND_WINNING_XP;
 	public AudioClip SOUND_GAIN_END;
 	public AudioClip SOUND_DISPLAY_RANK;
+	public AudioClip SOUND_CARD_APPAER;
 }

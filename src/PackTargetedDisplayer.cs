@@ -129,10 +129,9 @@ public class PackTargetedDisplayer : BaseProductDisplayer
 
         if (allBalls != null && allBalls.Count > 0)
         {
-            // Random.Range with ints excludes its upper bound, so the last ball in the list is
-            // never picked unless it is the only one. For example, with 3 balls the index is 0 or
-            // 1.
-            m_ballIGPSelected = allBalls[UnityEngine.Random.Range(0, allBalls.Count - 1)];
+            // Random.Range with ints excludes its upper bound, so any ball of the list may be
+            // picked.
+            m_ballIGPSelected = allBalls[UnityEngine.Random.Range(0, allBalls.Count)];
         }
 
         if (m_ballIGPSelected != null)

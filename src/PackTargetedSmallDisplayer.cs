@@ -81,11 +81,11 @@ public class PackTargetedSmallDisplayer : BaseProductDisplayer
 
         base.Init(packProduct, iap, iap.LocalisedPriceStr);
 
-        // The upper bound is excluded, so the last ball is never chosen when there are two or
-        // more. With no list, the ball from the previous Init stays.
+        // The upper bound is excluded, so any ball of the list may be chosen. With no list, the
+        // ball from the previous Init stays.
         if (allBalls != null && allBalls.Count > 0)
         {
-            m_ballIGPSelected = allBalls[UnityEngine.Random.Range(0, allBalls.Count - 1)];
+            m_ballIGPSelected = allBalls[UnityEngine.Random.Range(0, allBalls.Count)];
         }
 
         if (m_ballIGPSelected != null)

@@ -25,6 +25,12 @@ public class Player : UserDTO
 		ServerClassName = "com.obvovan.masters.server.model.user.Player";
 	}
 
+	/// <summary>Whether the player has amount of the money (a MoneyType code).</summary>
+	public bool CanAfford(int moneyType, int amount)
+	{
+		return (moneyType == (int)MoneyType.PRIMARY ? MoneyPrimary : MoneySecondary) >= amount;
+	}
+
 	public override void Destroy()
 	{
 		base.Destroy();
@@ -38,5 +44,11 @@ public class Player : UserDTO
 			GOCCards.Destroy();
 			GOCCards = null;
 		}
+	}
+
+	/// <summary>The kinds of what the player wins, with the same codes as InGameProduct.Type.</summary>
+	public enum PlayerIWGPType
+	{
+		BALL = ProductType.BALL
 	}
 }

@@ -2,9 +2,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
-using ObvoVan.Core;
-using ObvoVan.Tween;
-
 using ObvoVan.Gem;
 
 /// <summary>
@@ -83,9 +80,9 @@ public class PopupBuyInGameProduct : GamePopup
 
 
     /// <summary>
-    /// The red channel is 255 and not 255/255, while green and blue are in the 0..1 range.
+    /// The gold highlight, (255, 231, 99) in 0..1 channels.
     /// </summary>
-    protected static Color M_GOLD_COLOR = new Color(255.0f, 231f / 255.0f, 99f / 255.0f);
+    protected static Color M_GOLD_COLOR = new Color(255.0f / 255.0f, 231f / 255.0f, 99f / 255.0f);
     public override void Awake()
 	{
 		base.Awake();
@@ -156,8 +153,10 @@ public class PopupBuyInGameProduct : GamePopup
     public override void Show()
     {
         BtnBuy.gameObject.SetActive(true);
-	    // Listeners are added on every Show. _clearDisplayer removes them, so each Show expects a
-	    // clear to have run since the last one.
+	    // Listeners are reset on every Show, so a second Show without a clear in between does not
+	    // add them twice.
+	    BtnClose.onClick.RemoveAllListeners();
+	    BtnBuy.onClick.RemoveAllListeners();
 	    BtnClose.onClick.AddListener(_onClose);
         BtnBuy.onClick.AddListener(_onBuy);
 
@@ -241,8 +240,8 @@ public class PopupBuyInGameProduct : GamePopup
         }
         else
         {
-            PrimaryMoneyDisplayer.SetActive(inGameProductPayedWithGems);
-            SecondaryMoneyDisplayer.SetActive(!inGameProductPayedWithGems);
+            PrimaryMoneyDisplayer.SetActive(m_cardKeyUsed == null && inGameProductPayedWithGems);
+            SecondaryMoneyDisplayer.SetActive(m_cardKeyUsed == null && !inGameProductPayedWithGems);
 
             string title = string.Empty;
             // Any type other than card or gold gets an empty title.
@@ -271,8 +270,9 @@ public class PopupBuyInGameProduct : GamePopup
             ImageInGameProduct.gameObject.SetActive(ImageInGameProduct.sprite != null);
 
             BallSkinDisplayer.SetActive(false);
-            TxtGetIt.gameObject.SetActive(false);
-            TxtAccept.gameObject.SetActive(true);
+            // Paying with a card keeps the "get it" layout of the CardKeyUsed setter.
+            TxtGetIt.gameObject.SetActive(m_cardKeyUsed != null);
+            TxtAccept.gameObject.SetActive(m_cardKeyUsed == null);
 
 
         }

@@ -4,7 +4,6 @@ using ObvoVan.Gem;
 using System.Collections.Generic;
 using System;
 using System.Collections;
-using ObvoVan.Service;
 
 /// <summary>
 /// Popup that reveals purchased cards one by one or all at once, groups them by type into grids,
@@ -298,12 +297,11 @@ public class PopupBuyInGameProductWithCards : PopupBuyInGameProduct
 		{
 			ParticleGold.gameObject.SetActive(true);
 			ParticleGold.transform.position = TxtGoldEarned.transform.position;
-			ParticleGold.transform.rotation = new Quaternion(0,0,0,0);
+			ParticleGold.transform.rotation = Quaternion.identity;
 			ParticleGold.startLifetime = 2.4f;
-			// The cap is tested on 20 percent but the count uses 60 percent, so 100 gold gives 60
-			// particles while anything above 400 gives 80; between about 134 and 400 the count can
-			// exceed 80.
-			ParticleGold.maxParticles = Mathf.RoundToInt( (m_goldEarned * 0.2f > 80) ? 80 : m_goldEarned * 0.6f );
+			// 60 percent of the amount, capped at 80: 100 gold gives 60 particles, anything from
+			// about 134 up gives 80.
+			ParticleGold.maxParticles = Mathf.RoundToInt( (m_goldEarned * 0.6f > 80) ? 80 : m_goldEarned * 0.6f );
 			// Emits a fifth of the particle budget per second, so 60 particles go out at 12 per
 			// second.
 			ParticleGold.emissionRate = ParticleGold.maxParticles * 0.2f;
@@ -315,9 +313,9 @@ public class PopupBuyInGameProductWithCards : PopupBuyInGameProduct
 		{
 			ParticleDiams.gameObject.SetActive(true);
 			ParticleDiams.transform.position = TxtDiamsEarned.transform.position;
-			ParticleDiams.transform.rotation = new Quaternion(0,0,0,0);
+			ParticleDiams.transform.rotation = Quaternion.identity;
 			ParticleDiams.startLifetime = 2.3f;
-			ParticleDiams.maxParticles = Mathf.RoundToInt( (m_diamsEarned * 0.2f > 80) ? 80 : m_diamsEarned * 0.6f );
+			ParticleDiams.maxParticles = Mathf.RoundToInt( (m_diamsEarned * 0.6f > 80) ? 80 : m_diamsEarned * 0.6f );
 			ParticleDiams.emissionRate = ParticleDiams.maxParticles * 0.2f;
 			ParticleDiams.playbackSpeed = 1.7f;
 			ParticleDiams.Play();
@@ -413,6 +411,7 @@ public class PopupBuyInGameProductWithCards : PopupBuyInGameProduct
 		
 		if(BtnRetrieveAllCards != null)
 		{
+			BtnRetrieveAllCards.onClick.RemoveAllListeners();
 			BtnRetrieveAllCards.gameObject.SetActive(false);
 		}
 
@@ -539,6 +538,9 @@ public class PopupBuyInGameProductWithCards : PopupBuyInGameProduct
 
 	private IEnumerator _displayCards( Dictionary<string, CardDisplayer> shownCards )
 	{
+		// A copy, as a card revealed one by one meanwhile is added to the shown cards.
+		shownCards = new Dictionary<string, CardDisplayer>( shownCards );
+
 		IcnDiamsEarned.SetActive(false);
 		IcnGoldEarned.SetActive(false);
 		ContainerGoldDiams.SetActive(false);

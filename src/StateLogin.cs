@@ -40,6 +40,9 @@ public class StateLogin : State
 		playerSave.UserKey = player.Key;
 		playerSave.UserGolfUID = player.GolfUID;
 		playerSave.Save();
+		PlayerTagsSave tagsSave = PlayerTagsSave.Get();
+		tagsSave.TagsEndMS = player.Tags.TimedTags;
+		tagsSave.Save();
 		Debug.Log("[Login] logged in as " + player.Key + " (GolfUID " + player.GolfUID + ")");
 	}
 }

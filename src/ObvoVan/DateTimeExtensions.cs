@@ -16,6 +16,18 @@ namespace ObvoVan
 			return M_EPOCH.AddMilliseconds(utcMilliseconds).ToLocalTime();
 		}
 
+		/// <summary>The local time of a UTC timestamp in milliseconds since 1970.</summary>
+		public static DateTime FromUTCMSTimestamp(this long utcMilliseconds)
+		{
+			return utcMilliseconds.LocalFromUTCTimestampMS();
+		}
+
+		/// <summary>Two digits, as hours, minutes and seconds are shown: 7 is "07".</summary>
+		public static string GetTimeNumberFormat(this int value)
+		{
+			return value.ToString("00");
+		}
+
 		/// <summary>Milliseconds since 1970 (UTC) of a time, local times being converted first.</summary>
 		public static long GetUTCTimestampMS(this DateTime time)
 		{

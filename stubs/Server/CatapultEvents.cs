@@ -57,6 +57,8 @@ public class CatapultEvents
 		public int NumMastersCardVictories;
 		public List<string> Friends = new List<string>();
 		public List<string> Cards = new List<string>();
+		public List<string> Tags = new List<string> { "cards_collect_event", "show_diamonds_offer_1", "promo_targeted_1" };
+		public JObject TimedTags = new JObject();
 		public JArray Notifications = new JArray();
 		public int GOCPoints = NEW_PLAYER_GOC_POINTS;
 		public int[,] GOCCounts = new int[NUM_FAMILIES, 3];
@@ -163,6 +165,8 @@ public class CatapultEvents
 			player.GolfUID = 1000 + m_players.Count;
 			player.Key = "Player." + player.GolfUID;
 			player.SessionToken = Guid.NewGuid().ToString("N");
+			// A new player is offered the targeted promotion for two days.
+			player.TimedTags["promo_targeted_1"] = (long)(DateTime.UtcNow.AddDays(2) - EPOCH).TotalMilliseconds;
 			// A new player is welcomed with the first card.
 			player.Cards.Add(new List<string>(m_data.Cards.Keys)[0]);
 			m_players.Add(player);
@@ -180,6 +184,7 @@ public class CatapultEvents
 			["PlayerRank"] = _playerRank(player),
 			["Stats"] = new JObject { ["NumMastersCardVictories"] = player.NumMastersCardVictories },
 			["Cards"] = new JObject { ["Keys"] = new JArray(player.Cards) },
+			["Tags"] = new JObject { ["Names"] = new JArray(player.Tags), ["TimedTags"] = player.TimedTags },
 			["DailyChallenge"] = new JObject
 			{
 				["ServerClassName"] = MODEL + "user.PlayerDailyChallenge",

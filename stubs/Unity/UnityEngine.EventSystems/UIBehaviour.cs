@@ -3,5 +3,9 @@ namespace UnityEngine.EventSystems
 {
 	public class UIBehaviour : MonoBehaviour
 	{
+		public virtual bool IsActive()
+		{
+			return isActiveAndEnabled;
+		}
 	}
 }

@@ -86,6 +86,13 @@ namespace UnityEngine
 			{
 				return m_transform;
 			}
+			foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
+			{
+				if (GetComponent<Component>(required.m_Type0) == null)
+				{
+					AddComponent(required.m_Type0);
+				}
+			}
 			Component component = (Component)Activator.CreateInstance(type, true);
 			component.Attach(this);
 			m_components.Add(component);
@@ -99,14 +106,19 @@ namespace UnityEngine
 
 		public T GetComponent<T>()
 		{
+			return (T)(object)GetComponent<Component>(typeof(T));
+		}
+
+		private T GetComponent<T>(Type type) where T : class
+		{
 			foreach (Component component in m_components)
 			{
-				if (component is T && !component.m_destroyed)
+				if (type.IsInstanceOfType(component) && !component.m_destroyed)
 				{
-					return (T)(object)component;
+					return component as T;
 				}
 			}
-			return default(T);
+			return null;
 		}
 
 		public T[] GetComponentsInChildren<T>()

@@ -1,0 +1,6 @@
+public enum PackProductType
+{
+	BALL_AVAIALBLE,
+	TARGETED_PROMO,
+	LEAGUE_PROMO
+}
