@@ -34,6 +34,8 @@ public class BtnHomeSoloDisplayer : BtnHomeDisplayer
 
         if (m_currSpecial != null)
         {
+            // The button works at once, before the server has sent the score.
+            base.Start();
 
             // first
             // collect last group score

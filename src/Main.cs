@@ -28,6 +28,10 @@ public class Main : MonoBehaviour
 
 	public Tutorial Tutorial { get; set; }
 
+	public PackProductsManager PackProductsManager { get; private set; }
+
+	public SpecialManager SpecialManager { get; private set; }
+
 	public CatapultClient Catapult
 	{
 		get { return Gem.Catapult; }
@@ -38,6 +42,8 @@ public class Main : MonoBehaviour
 		instance = this;
 		Social = new FacebookSocial();
 		Tracking = new Tracking();
+		PackProductsManager = new PackProductsManager();
+		SpecialManager = new SpecialManager();
 		Catapult.Special = new SpecialCatapultConnection();
 		Catapult.GameOfCrowns = new GOCCatapultConnection();
 		Catapult.DailyChallenge = new DailyChallengeCatapultConnection();

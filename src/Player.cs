@@ -17,6 +17,7 @@ public class Player : UserDTO
 	public PlayerChat Chat = new PlayerChat();
 	public PlayerFriends Friends = new PlayerFriends();
 	public PlayerCards Cards = new PlayerCards();
+	public PlayerAllBalls AllBalls = new PlayerAllBalls();
 	// False mutes the chat messages of the other players.
 	public bool ChatSetting = true;
 

@@ -57,6 +57,7 @@ public class CatapultEvents
 		public int NumMastersCardVictories;
 		public List<string> Friends = new List<string>();
 		public List<string> Cards = new List<string>();
+		public List<string> Balls = new List<string> { "Ball.Ball_Classic" };
 		public List<string> Tags = new List<string> { "cards_collect_event", "show_diamonds_offer_1", "promo_targeted_1" };
 		public JObject TimedTags = new JObject();
 		public JArray Notifications = new JArray();
@@ -184,6 +185,7 @@ public class CatapultEvents
 			["PlayerRank"] = _playerRank(player),
 			["Stats"] = new JObject { ["NumMastersCardVictories"] = player.NumMastersCardVictories },
 			["Cards"] = new JObject { ["Keys"] = new JArray(player.Cards) },
+			["AllBalls"] = new JObject { ["Keys"] = new JArray(player.Balls) },
 			["Tags"] = new JObject { ["Names"] = new JArray(player.Tags), ["TimedTags"] = player.TimedTags },
 			["DailyChallenge"] = new JObject
 			{

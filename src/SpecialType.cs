@@ -1,0 +1,5 @@
+public enum SpecialType
+{
+	COLLECT,
+	COLLECT_GROUPS
+}
