@@ -11,6 +11,9 @@ public static class BMUI
 
 	public static bool IsPreloaderShowing { get; private set; }
 
+	// While set, the screen takes no input (a server reply is awaited).
+	public static bool IsScreenBlocked { get; set; }
+
 	public static bool IsPortrait
 	{
 		get { return Screen.height > Screen.width; }

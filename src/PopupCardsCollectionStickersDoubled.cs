@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using TMPro;
-using Ricimi;
 using ObvoVan.Gem;
 
 /// <summary>

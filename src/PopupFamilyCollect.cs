@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using TMPro;
-using Ricimi;
 using ObvoVan.Gem;
 
 /// <summary>
@@ -264,6 +263,12 @@ public class PopupFamilyCollect : GamePopup
         if (Main.HasInstance && Main.instance.Catapult != null && Main.instance.Catapult.GameOfCrowns != null)
         {
             Main.instance.Catapult.GameOfCrowns.SignalOnClaimGOCPrize -= _onClaimFamily;
+        }
+
+        // A refused claim gives no prize to show.
+        if (prizeWon == null)
+        {
+            return;
         }
 
         CardsCollectRewardsDisplayer.Init(prizeWon, family.GetCorrespondantType());

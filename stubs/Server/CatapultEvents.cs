@@ -25,8 +25,8 @@ public class CatapultEvents
 	private const int GAME_TYPE_MASTERS = 4;
 	private const int PROMOTION_DISCOUNT = 50;
 	private const int PROMOTION_HOURS = 24;
-	// A new player starts with enough collection points to complete one family.
-	private const int NEW_PLAYER_GOC_POINTS = 1500;
+	// A new player starts with enough collection points to complete every family (1200 each).
+	private const int NEW_PLAYER_GOC_POINTS = 9000;
 	private static readonly int[] RARITY_MAX = { 25, 15, 5 };
 	private static readonly DateTime EPOCH = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
@@ -409,16 +409,40 @@ public class CatapultEvents
 		};
 	}
 
+	// What a prize gives, multiplier times: its money, its cards (drawn in the order of the card
+	// data) and its in-game product, a ball when the product is one.
 	private JObject _prizeWon(string prizeKey, int multiplier)
 	{
 		JObject prize = m_data.Prizes[prizeKey];
-		return new JObject
+		JObject prizeWon = new JObject
 		{
 			["Prize"] = prize,
 			["Multiplier"] = multiplier,
 			["MoneyPrimary"] = (int)prize["MoneyPrimary"] * multiplier,
 			["MoneySecondary"] = (int)prize["MoneySecondary"] * multiplier
 		};
+		int numCards = ((int?)prize["NumCards"] ?? 0) * multiplier;
+		if (numCards > 0)
+		{
+			JObject cards = new JObject();
+			List<string> cardKeys = new List<string>(m_data.Cards.Keys);
+			for (int i = 0; i < numCards; i++)
+			{
+				string key = cardKeys[i % cardKeys.Count];
+				cards[key] = ((int?)cards[key] ?? 0) + 1;
+			}
+			prizeWon["CardKeysMap"] = cards;
+		}
+		JObject product;
+		if (prize["InGameProductKey"] != null && m_data.InGameProducts.TryGetValue((string)prize["InGameProductKey"], out product))
+		{
+			prizeWon["InGameProductKey"] = product["Key"];
+			if ((int)product["Type"] == 1)
+			{
+				prizeWon["BallKey"] = product["ProductKey"];
+			}
+		}
+		return prizeWon;
 	}
 
 	// Every player is in the one group of the special event; scores are keyed without "Player.".

@@ -1,5 +1,5 @@
 // Stand-in for the game server's own data: the prizes, the daily-challenge days, the collection
-// cards, the cards and the store products, read from the game's data files.
+// cards, the cards, the in-game and the store products, read from the game's data files.
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json.Linq;
@@ -11,6 +11,7 @@ public class ServerData
 	public readonly Dictionary<string, JObject> GOCCards = new Dictionary<string, JObject>();
 	public readonly JArray StoreProducts;
 	public readonly Dictionary<string, JObject> Cards = new Dictionary<string, JObject>();
+	public readonly Dictionary<string, JObject> InGameProducts = new Dictionary<string, JObject>();
 
 	public ServerData(string folder)
 	{
@@ -22,6 +23,10 @@ public class ServerData
 		foreach (JObject card in JArray.Parse(File.ReadAllText(Path.Combine(folder, "Card.json"))))
 		{
 			Cards[(string)card["Key"]] = card;
+		}
+		foreach (JObject product in JArray.Parse(File.ReadAllText(Path.Combine(folder, "InGameProduct.json"))))
+		{
+			InGameProducts[(string)product["Key"]] = product;
 		}
 		foreach (JObject day in _entities(folder, "DailyChallengesJSON.json"))
 		{

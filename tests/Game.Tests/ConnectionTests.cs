@@ -70,15 +70,15 @@ public class ConnectionTests : EngineTest
 		goc.BuyGOCCards("GOCCard.Stark_Common", 30);
 		goc.BuyGOCCards("GOCCard.Stark_Rare", 15);
 		goc.BuyGOCCards("GOCCard.Stark_Legendary", 5);
-		goc.BuyGOCCards("GOCCard.Arryn_Legendary", 5);
+		goc.BuyGOCCards("GOCCard.Stark_Common", 1);
 		RunUntil(() => bought.Count == 4);
 		goc.ClaimGOCFamilyPrize(GOCFamilyType.STARK);
 		goc.ClaimGOCFamilyPrize(GOCFamilyType.STARK);
 		RunUntil(() => claims.Count == 2);
 
-		Assert.Equal(new[] { 25, 25, 1250 }, bought[0]);
+		Assert.Equal(new[] { 25, 25, 8750 }, bought[0]);
 		Assert.Equal(new[] { -1, -1, -1 }, bought[3]);
-		Assert.Equal(300, player.GOCCards.Points);
+		Assert.Equal(7800, player.GOCCards.Points);
 		Assert.Equal(GOCFamilyType.STARK, claims[0].Key);
 		Assert.Equal(1000, player.MoneyPrimary);
 		Assert.Equal(GOCFamilyType.NONE, claims[1].Key);

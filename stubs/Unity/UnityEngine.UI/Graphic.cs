@@ -25,6 +25,14 @@ namespace UnityEngine.UI
 
 	public class Image : MaskableGraphic
 	{
+		private float m_fillAmount = 1f;
+
 		public Sprite sprite;
+
+		public float fillAmount
+		{
+			get { return m_fillAmount; }
+			set { m_fillAmount = Mathf.Clamp01(value); }
+		}
 	}
 }
