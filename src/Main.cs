@@ -103,6 +103,7 @@ public class Main : MonoBehaviour
 		Gem.FSM.AddState(new StateFriends());
 		Gem.FSM.AddState(new StateBuildLevel());
 		Gem.FSM.AddState(new StateChooseStartingPoint());
+		Gem.FSM.AddState(new StateSoloChallenge());
 	}
 
 	public void OnDestroy()

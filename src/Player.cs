@@ -11,6 +11,7 @@ public class Player : UserDTO
 	public PlayerGOCCards GOCCards;
 	// -1 until the score is fetched from the server.
 	public int SpecialCollectGroupScore = -1;
+	public GolfMastersTeamType GolfMastersTeam;
 	public Game CurrGame;
 	public int CurrXP;
 	public PlayerStats Stats = new PlayerStats();

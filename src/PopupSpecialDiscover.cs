@@ -1,6 +1,5 @@
 using UnityEngine;
 using TMPro;
-using Spine.Unity;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using System;

@@ -452,7 +452,7 @@ public class PopupSpecialLeaderboard : GamePopup
         string prizeKey = null;
         int index = 0;
         int numPrizes = prizes.Count;
-        int numplayers = dto.NumPlayers;
+        int numplayers = dto.Scores.Count;
         // The loop runs to the larger of the prize count and the player count, but entries are
         // only built while i is below the player count.
         int maxLoop = (numPrizes > numplayers) ? numPrizes : numplayers;
@@ -638,8 +638,7 @@ public class PopupSpecialLeaderboard : GamePopup
         go.transform.localPosition = Vector3.zero;
 
         SpecialLeaderboardDisplayer displayer = go.GetComponent<SpecialLeaderboardDisplayer>();
-        int position = m_specialDisplayed.Count;
-        displayer.Init(special, position);
+        displayer.Init(special, special.OverallRanking);
 
         go.SetActive(true);
 

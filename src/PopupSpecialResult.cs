@@ -232,7 +232,7 @@ public class PopupSpecialResult : GamePopup
             _setSimplePrize(numCards, prize.MoneyPrimary, prize.MoneySecondary);
         }
         // 2 rewards at least.
-        else
+        else if (rewardCounter > 1)
         {
             _setDoublePrize(numCards, prize.MoneyPrimary, prize.MoneySecondary);
         }
@@ -304,8 +304,8 @@ public class PopupSpecialResult : GamePopup
             ImgDoubleRewards.sprite = SpriteGold;
             TxtDoubleMoneyAmount.text = StringFormatUtil.FormatLong(numGold);
         }
-
-        if (numDiamonds > 0)
+        // Gold and diamonds share one icon and text, so gold is shown when both are won.
+        else if (numDiamonds > 0)
         {
             ImgDoubleRewards.sprite = SpriteDiamond;
             TxtDoubleMoneyAmount.text = StringFormatUtil.FormatLong(numDiamonds);

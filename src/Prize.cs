@@ -1,6 +1,7 @@
 /// <summary>
 /// A prize of the data files: gold (MoneyPrimary), diamonds (MoneySecondary), an amount of an
-/// in-game product (a ball or tickets) and a number of cards.
+/// in-game product (a ball or tickets) and a number of cards; BallType is -1 unless it is a ball,
+/// CardsType 0 unless it gives cards.
 /// </summary>
 public class Prize : CEntity
 {
@@ -9,4 +10,6 @@ public class Prize : CEntity
 	public string InGameProductKey;
 	public int InGameProductAmount;
 	public int NumCards;
+	public int BallType = -1;
+	public int CardsType;
 }

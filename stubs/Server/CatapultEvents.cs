@@ -445,20 +445,25 @@ public class CatapultEvents
 		return prizeWon;
 	}
 
-	// Every player is in the one group of the special event; scores are keyed without "Player.".
+	// Every player is in the one group of the special event, with the members of the data file;
+	// scores are keyed without "Player.".
 	private JObject _specialCollectGroup(ServerPlayer player)
 	{
 		JObject scores = new JObject();
+		foreach (JObject member in m_data.SpecialGroupMembers)
+		{
+			scores[(string)member["GolfUID"]] = member;
+		}
 		foreach (ServerPlayer member in m_players)
 		{
-			scores[member.GolfUID.ToString()] = new JObject { ["Score"] = member.SpecialScore };
+			scores[member.GolfUID.ToString()] = new JObject { ["GolfUID"] = member.GolfUID, ["Score"] = member.SpecialScore };
 		}
 		return new JObject
 		{
 			["ServerClassName"] = MODEL + "specials.SpecialCollectGroup",
 			["Key"] = "SpecialCollectGroup.0",
 			["GroupID"] = 0,
-			["NumPlayers"] = m_players.Count,
+			["NumPlayers"] = scores.Count,
 			["Scores"] = scores
 		};
 	}

@@ -7,6 +7,11 @@ namespace UnityEngine
 	{
 		public const float PI = (float)Math.PI;
 
+		public static float Round(float f)
+		{
+			return (float)System.Math.Round(f);
+		}
+
 		public static float Abs(float f)
 		{
 			return Math.Abs(f);

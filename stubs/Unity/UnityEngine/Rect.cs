@@ -15,5 +15,10 @@ namespace UnityEngine
 			this.width = width;
 			this.height = height;
 		}
+
+		public Vector2 size
+		{
+			get { return new Vector2(width, height); }
+		}
 	}
 }
