@@ -7,15 +7,30 @@ public class Ball : MonoBehaviour
 {
 	public TieBreakMarker TieBreakMarker;
 	public int CurrNumItemsCollected;
-	public int CurrNumShots;
 	public Vector2 LastForceHit;
 	// Where the ball stopped after the last shot.
 	public Vector2 LastPosition;
 
 	private BallStatus m_status;
+	private int m_currNumShots;
 
 	public event SignalOnStatusChangeHandler SignalOnStatusChange;
 	public event SignalOnAimHandler SignalOnAim;
+	public event SignalOnCurrNumShotsChangeHandler SignalOnCurrNumShotsChange;
+
+	/// <summary>The shots taken on the current level; each change is signalled.</summary>
+	public int CurrNumShots
+	{
+		get { return m_currNumShots; }
+		set
+		{
+			m_currNumShots = value;
+			if (SignalOnCurrNumShotsChange != null)
+			{
+				SignalOnCurrNumShotsChange(value);
+			}
+		}
+	}
 
 	public ShootController ShootController { get; private set; }
 
@@ -42,6 +57,7 @@ public class Ball : MonoBehaviour
 	{
 		SignalOnStatusChange = null;
 		SignalOnAim = null;
+		SignalOnCurrNumShotsChange = null;
 	}
 
 	/// <summary>The shot is being aimed this way, with this force.</summary>
@@ -62,4 +78,6 @@ public class Ball : MonoBehaviour
 	public delegate void SignalOnStatusChangeHandler(BallStatus status);
 
 	public delegate void SignalOnAimHandler(Vec3Int direction, int force);
+
+	public delegate void SignalOnCurrNumShotsChangeHandler(int numShots);
 }

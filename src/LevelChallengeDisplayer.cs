@@ -4,8 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using ObvoVan;
 using ObvoVan.Gem;
-using ObvoVan.Gem.Constants;
-using ObvoVan.Gem.Logic;
 
 public class LevelChallengeDisplayer : MonoBehaviour
 {

@@ -32,6 +32,12 @@ public class Main : MonoBehaviour
 
 	public SpecialManager SpecialManager { get; private set; }
 
+	// The game's language: its one strings file is English.
+	public string Lang
+	{
+		get { return "en"; }
+	}
+
 	public CatapultClient Catapult
 	{
 		get { return Gem.Catapult; }

@@ -1,6 +1,5 @@
 using TMPro;
 using ObvoVan.Gem;
-using ObvoVan.Gem.Constants;
 using UnityEngine.UI;
 
 /// <summary>

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using TMPro;
 using ObvoVan;
 using ObvoVan.Gem;
-using ObvoVan.Gem.Constants;
-using ObvoVan.Gem.Logic;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -183,7 +181,7 @@ public class PopupNewPlayerChallenge : GamePopup
             }
 
             // Levels must hold at least GetNumMaxDay entries, or this line throws.
-            Levels[idx].Init(dc.Prize, idx + 1, idx == m_currDayIndex, pdc.GetStatusForDay(idx), idx > m_currDayIndex);
+            Levels[idx].Init(dc.Prize, idx + 1, idx == m_currDayIndex, pdc.GetStatusForDay(idx), idx > m_currDayIndex && idx > 0);
         }
 
         string txtPlay = Localise.Get(LocaliseConstants.PLAY).ToUpper();
@@ -212,6 +210,9 @@ public class PopupNewPlayerChallenge : GamePopup
         
         TxtCurrentDesc.text = txtCurrDesc;
 
+        BtnPlay.onClick.RemoveAllListeners();
+        BtnPlay.onClick.AddListener(_onPlay);
+
         // The timer and any change to the play label apply only when a next-day timestamp is set.
         if(pdc.NextDayTS > 0)
         {
@@ -225,6 +226,8 @@ public class PopupNewPlayerChallenge : GamePopup
                 }
 
                 CurrentLevelTimerDisplayer.Init(pdc.NextDay.GetUTCTimestampS() - System.DateTime.Now.GetUTCTimestampS(), Localise.Get(LocaliseConstants.PLAYERCHALLENGE_NEXT_IN), LocaliseConstants.PLAYERCHALLENGE_NEXT_IN_TAG);
+                _cleanTimerSignal();
+                CurrentLevelTimerDisplayer.SignalOnTimerHasFinished += _onResetLevels;
             }
 
             if(status == DailyChallengeStatus.BEATEN)

@@ -22,11 +22,11 @@ SignalOnPlayGame=null;TxtPopupTitle=null;BtnClose=null;RewardsContainer=null;Car
 BtnRestart=null;TxtLater=null;BtnLater=null;AfterWonContainer=null;TxtAfterWonDesc=null;TxtAfterWonRestart=null;BtnAfterWonRestart=null;TxAfterWonPlay1v1=null;BtnAfterWonPlay1v1=null;}
 
 /// <summary>
-/// Both containers are hidden before one is chosen, so a reused popup never shows the previous
-/// result. AfterWonContainer is not hidden here.
+/// The three containers are hidden and pending cards dropped before one is chosen, so a reused
+/// popup never shows the previous result.
 /// </summary>
 public void Init(PrizeWon prize,int status,bool canDouble){BtnClose.onClick.RemoveAllListeners();BtnClose.onClick.AddListener(_onClose);
-RewardsContainer.SetActive(false);LoseContainer.SetActive(false);TxtPopupTitle.text=Localise.Get(LocaliseConstants.PLAYER_CHALLENGE_POPUP_RESULTS_TITLE);
+RewardsContainer.SetActive(false);LoseContainer.SetActive(false);AfterWonContainer.SetActive(false);m_hasCards=false;TxtPopupTitle.text=Localise.Get(LocaliseConstants.PLAYER_CHALLENGE_POPUP_RESULTS_TITLE);
 // A prize plus a non-Lost status shows rewards; a non-Lost status without a prize shows the
 // after-won screen; Lost always shows the lose screen, even with a prize.
 var won=prize!=null&&status!=(int)PlayerChallengeController.PlayerChallengeStatus.Lost;var wonAndCanPlayAgain=status!=(int)PlayerChallengeController.PlayerChallengeStatus.Lost;if(won){_initRewards(prize);}else if(wonAndCanPlayAgain){_initAfterWon(canDouble);}else{_initLose();}}
@@ -42,7 +42,7 @@ void _showCards(){m_hasCards=false;CardGiftManager.gameObject.SetActive(true);Ca
 /// The card map holds key to count, so each key is repeated count times, e.g. {"a":2,"b":1} gives
 /// a, a, b. A zero or negative count adds nothing.
 /// </summary>
-void _initRewards(PrizeWon prize){if(prize.CardKeysMap!=null){m_hasCards=true;m_cards=new List<string>();var nb=0;var count=0;foreach(var pair in prize.CardKeysMap){count=pair.Value;nb=0;for(; nb<count;nb++){m_cards.Add(pair.Key);}}}
+void _initRewards(PrizeWon prize){if(prize.CardKeysMap!=null&&prize.CardKeysMap.Count>0){m_hasCards=true;m_cards=new List<string>();var nb=0;var count=0;foreach(var pair in prize.CardKeysMap){count=pair.Value;nb=0;for(; nb<count;nb++){m_cards.Add(pair.Key);}}}
 RewardElement.Init(prize);TxtCongrats.text=Localise.Get(LocaliseConstants.PLAYER_CHALLENGE_POPUP_BTN_GET_IT);if(BtnCongrats!=null){BtnCongrats.onClick.RemoveAllListeners();BtnCongrats.onClick.AddListener(_onClose);}
 RewardsContainer.SetActive(true);}
 

@@ -240,7 +240,7 @@ public class SoloPlayerChallengeUIContainer : MonoBehaviour {
 
 			if(status == DailyChallengeStatus.NOT_BEATEN)
 			{
-				DailyChallenge dc = DailyChallenge.GetDailyChallengeForDay(playerChallenge.CurrDayIndex);
+				DailyChallenge dc = m_currentDailyChallenge;
 				if(dc != null)
 				{
 					//Show par explanation
