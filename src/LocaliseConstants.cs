@@ -29,6 +29,7 @@ public static class LocaliseConstants
 	public const string COACH_NAME = "COACH_NAME";
 	public const string DIAMONDS_PERCENTAGE_OFFERS = "DIAMONDS_PERCENTAGE_OFFERS";
 	public const string END_LEVEL_NEW_GAME = "END_LEVEL_NEW_GAME";
+	public const string FRIENDS_ERROR_ADD_FRIEND = "FRIENDS_ERROR_ADD_FRIEND";
 	public const string FRIENDS_ERROR_SEARCH_FRIEND = "FRIENDS_ERROR_SEARCH_FRIEND";
 	public const string FRIENDS_ERROR_SEARCH_FRIEND_TAG = "%GOLF_UID%";
 	public const string FRIENDS_TITLE = "FRIENDS_TITLE";

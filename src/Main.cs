@@ -32,6 +32,14 @@ public class Main : MonoBehaviour
 
 	public SpecialManager SpecialManager { get; private set; }
 
+	public UserDB UserDB { get; private set; }
+
+	// The device's country, as its region settings give it.
+	public string Country
+	{
+		get { return System.Globalization.RegionInfo.CurrentRegion.TwoLetterISORegionName; }
+	}
+
 	// The game's language: its one strings file is English.
 	public string Lang
 	{
@@ -50,6 +58,7 @@ public class Main : MonoBehaviour
 		Tracking = new Tracking();
 		PackProductsManager = new PackProductsManager();
 		SpecialManager = new SpecialManager();
+		UserDB = new UserDB();
 		Catapult.Special = new SpecialCatapultConnection();
 		Catapult.GameOfCrowns = new GOCCatapultConnection();
 		Catapult.DailyChallenge = new DailyChallengeCatapultConnection();

@@ -12,6 +12,7 @@ public class Player : UserDTO
 	// -1 until the score is fetched from the server.
 	public int SpecialCollectGroupScore = -1;
 	public GolfMastersTeamType GolfMastersTeam;
+	public string Country;
 	public Game CurrGame;
 	public int CurrXP;
 	public PlayerStats Stats = new PlayerStats();
@@ -28,6 +29,17 @@ public class Player : UserDTO
 	}
 
 	/// <summary>Whether the player has amount of the money (a MoneyType code).</summary>
+	/// <summary>The gold a tournament pays its winner.</summary>
+	public long GetChallengeJackpotPrimary(Tournament tournament)
+	{
+		return tournament.JackpotPrimary;
+	}
+
+	public int GetChallengeNumCardsToWin(Tournament tournament)
+	{
+		return tournament.NumCardsToWin;
+	}
+
 	public bool CanAfford(int moneyType, int amount)
 	{
 		return (moneyType == (int)MoneyType.PRIMARY ? MoneyPrimary : MoneySecondary) >= amount;

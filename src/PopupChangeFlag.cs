@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using TMPro;
-using Tooltips;
 using ObvoVan.Gem;
 using UnityEngine;
 using UnityEngine.UI;

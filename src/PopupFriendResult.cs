@@ -125,7 +125,7 @@ public class PopupFriendResult : GamePopup
     {
         if (texture == null)
         {
-            Debug.LogError("[FriendSearchDisplayer] Couldn't load the player's profile image");
+            Debug.LogError("[PopupFriendResult] Couldn't load the player's profile image");
             return;
         }
 
@@ -156,6 +156,14 @@ public class PopupFriendResult : GamePopup
     private void _onCheckAddFriend(UserDTO friend)
     {
         Main.instance.Player.Friends.SignalOnAddFriend -= _onCheckAddFriend;
+
+        // A null friend means the add failed: the popup stays open with the error.
+        if (friend == null)
+        {
+            TxtError.text = Localise.Get(LocaliseConstants.FRIENDS_ERROR_ADD_FRIEND);
+            TxtError.gameObject.SetActive(true);
+            return;
+        }
 
         Hide(true, true);
     }

@@ -53,6 +53,10 @@ public class RankUpdateDisplayer : MonoBehaviour
         
         m_isShowingRankInfoText = false;
         m_canHide = true;
+        // A reused displayer starts over: shown, unfinished, its warning text ready to fade in.
+        m_hidden = false;
+        IsFinished = false;
+        FadingTxtRankInfo.gameObject.SetActive(true);
 
         // A lower new rank triggers the one-time warning that rank can now be lost.
         if (PlayerRank.Compare(newRank, oldRank) < 0)

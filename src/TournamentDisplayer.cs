@@ -33,6 +33,7 @@ public class TournamentDisplayer : MonoBehaviour
 
             
             m_tournament = value;
+            m_tournamentIsSetted = true;
 
             // Without a MoneyTypeDisplayer, no prizes are shown, but the effect still switches on.
             if(MoneyTypeDisplayer != null)
@@ -81,6 +82,7 @@ public class TournamentDisplayer : MonoBehaviour
     {
         CardGainGO.SetActive(true);
 
+         TxtAdditionalGain.text = "+" + Main.instance.Player.GetChallengeNumCardsToWin(m_tournament);
          TxtAdditionalGain.gameObject.SetActive(true);
      
     }

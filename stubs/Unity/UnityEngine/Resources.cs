@@ -2,8 +2,11 @@
 // (src/Resources, copied beside the program); a path is given without its extension. A prefab is a
 // ".prefab" file naming, as JSON, the components of its object and of its children
 // ({"components": [...], "children": [{"name", "components", "children"}]}); a prefab path with
-// no file gives a blank object named after it. Prefabs are assets, outside the scene.
+// no file gives a blank object named after it. Prefabs are assets, outside the scene. A ".png" file
+// is a Texture2D of the size its header gives. A sliced texture's sprites are named, as a JSON
+// array, by a ".spritesheet" file; they are blank.
 using System.IO;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
@@ -67,6 +70,11 @@ namespace UnityEngine
 
 		public static T[] LoadAll<T>(string path) where T : Object
 		{
+			string sheet = Find(path);
+			if (typeof(T) == typeof(Sprite) && sheet != null && sheet.EndsWith(".spritesheet"))
+			{
+				return JArray.Parse(File.ReadAllText(sheet)).Select(name => new Sprite { name = (string)name } as T).ToArray();
+			}
 			string folder = Path.Combine(System.AppContext.BaseDirectory, "Resources", path);
 			if (!Directory.Exists(folder))
 			{
@@ -79,7 +87,21 @@ namespace UnityEngine
 
 		private static Object Read(string file)
 		{
+			if (file.EndsWith(".png"))
+			{
+				byte[] header = new byte[24];
+				using (FileStream stream = File.OpenRead(file))
+				{
+					stream.Read(header, 0, header.Length);
+				}
+				return new Texture2D { name = Path.GetFileNameWithoutExtension(file), width = BigEndian(header, 16), height = BigEndian(header, 20) };
+			}
 			return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(file) };
+		}
+
+		private static int BigEndian(byte[] bytes, int index)
+		{
+			return bytes[index] << 24 | bytes[index + 1] << 16 | bytes[index + 2] << 8 | bytes[index + 3];
 		}
 
 		private static string Find(string path)
