@@ -18,6 +18,16 @@ public class Game
 		get { return (GameType)Type; }
 	}
 
+	/// <summary>A game of the main player alone on a course, playing the given ball (null: none chosen).</summary>
+	public static Game CreateForMainPlayer(string key, GameType type, Course course, string playerKey, string ballKey)
+	{
+		Game game = new Game { Key = key, Type = (int)type, Challenge = course };
+		GamePlayer player = new GamePlayer { Key = playerKey, IsMainPlayer = true };
+		player.PlayerBall.BallKey = ballKey;
+		game.Players.Add(player);
+		return game;
+	}
+
 	public GamePlayer GetMainGamePlayer()
 	{
 		return Players.Find(player => player.IsMainPlayer);

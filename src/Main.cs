@@ -89,11 +89,7 @@ public class Main : MonoBehaviour
 	/// <summary>Starts the first-time player's tutorial game on the tutorial course.</summary>
 	public void StartTutorial()
 	{
-		Game game = new Game();
-		game.Key = "Game.Tutorial." + Player.Key;
-		game.Challenge = LocalDB.Get<Course>(TUTORIAL_COURSE);
-		game.Players.Add(new GamePlayer { Key = Player.Key, IsMainPlayer = true });
-		Player.CurrGame = game;
+		Player.CurrGame = Game.CreateForMainPlayer("Game.Tutorial." + Player.Key, GameType.QUICK_GAME, LocalDB.Get<Course>(TUTORIAL_COURSE), Player.Key, null);
 		Tutorial = new Tutorial();
 		Gem.FSM.ChangeState("BuildLevel");
 	}

@@ -16,14 +16,8 @@ public class StateSoloChallenge : State
 	{
 		Player player = Main.instance.Player;
 		SpecialCollectGroups special = (SpecialCollectGroups)Main.instance.SpecialManager.GetSpecialActive(SpecialType.COLLECT_GROUPS);
-		GamePlayer gamePlayer = new GamePlayer { Key = player.Key, IsMainPlayer = true };
-		gamePlayer.PlayerBall.BallKey = player.GolfMastersTeam.GetBallKey(special.GetGroupIDForRank(player.PlayerRank.RankID));
-		Game game = new Game();
-		game.Key = "Game.Solo." + player.Key;
-		game.Type = (int)GameType.SOLO_CHALLENGE;
-		game.Challenge = LocalDB.Get<Course>(SOLO_COURSE);
-		game.Players.Add(gamePlayer);
-		player.CurrGame = game;
+		string ballKey = player.GolfMastersTeam.GetBallKey(special.GetGroupIDForRank(player.PlayerRank.RankID));
+		player.CurrGame = Game.CreateForMainPlayer("Game.Solo." + player.Key, GameType.SOLO_CHALLENGE, LocalDB.Get<Course>(SOLO_COURSE), player.Key, ballKey);
 		FSM.ChangeState("BuildLevel");
 	}
 }
