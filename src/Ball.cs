@@ -60,6 +60,16 @@ public class Ball : MonoBehaviour
 		SignalOnCurrNumShotsChange = null;
 	}
 
+	/// <summary>A pickup that the ball touches is collected.</summary>
+	public void OnCollisionEnter2D(Collision2D collision)
+	{
+		CollectableController collectable = collision.gameObject.GetComponent<CollectableController>();
+		if (collectable != null)
+		{
+			collectable.Collect(this);
+		}
+	}
+
 	/// <summary>The shot is being aimed this way, with this force.</summary>
 	public void Aimed(Vec3Int direction, int force)
 	{

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The "BuildLevel" state, in the Game scene: loads the current game's level (its course's level at
-/// CurrLevelIndex), builds its map and the players' balls, then lets the player choose where to
-/// start.
+/// CurrLevelIndex), builds its map (the tie-break zooms on its hole) and the players' balls, then
+/// lets the player choose where to start.
 /// </summary>
 public class StateBuildLevel : StateUIBase<GameUIController>
 {
@@ -31,6 +31,7 @@ public class StateBuildLevel : StateUIBase<GameUIController>
 		Game game = Main.instance.Player.CurrGame;
 		game.CurrLevel = levels[0];
 		MapBuilder.Build(game.CurrLevel);
+		FSM.GetState<StateZoomTieBreak>().PositionToZoom = MapBuilder.FirstHolePos;
 		foreach (GamePlayer player in game.Players)
 		{
 			if (player.Ball == null)

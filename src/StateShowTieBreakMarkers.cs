@@ -59,6 +59,7 @@ public class StateShowTieBreakMarkers : StateUIBase<GameUIController>
         }
 
         m_game = null;
+        m_players = null;
         m_isTxtAnimation = false;
 
         base.End();
@@ -92,7 +93,7 @@ public class StateShowTieBreakMarkers : StateUIBase<GameUIController>
     /// --------------------------------------------------------------------------------------------
     private void _nextState()
     {
-        FSM.ChangeState("ResultsTieBreak", null);
+        FSM.ChangeState("ResultsTieBreak", m_players);
     }
 
     /// --------------------------------------------------------------------------------------------
@@ -113,6 +114,7 @@ public class StateShowTieBreakMarkers : StateUIBase<GameUIController>
 
         // Sorts ascending, so index 0 is the closest ball and each marker id is the player's rank.
         players.Sort(_sortByDistance);
+        m_players = players;
 
         int markerId = 0;
         int markerCount = players != null ? players.Count : 0;
@@ -212,6 +214,7 @@ public class StateShowTieBreakMarkers : StateUIBase<GameUIController>
     }
 
     private Game    m_game;
+    private List<GamePlayer> m_players;
     private Tween   m_tween;
     private bool    m_isTxtAnimation;
 }

@@ -9,14 +9,10 @@ public class GameSceneTests : EngineTest
 	private Game _startGame(GameType type)
 	{
 		Player player = BootAndLogin();
+		player.CurrGame = new Game { Key = "Game.1", Type = (int)type, Challenge = new Course { Key = "Course.Pines", NumPlayers = 4, Levels = { "Level682" } } };
+		Gem.FSM.ChangeState("BuildLevel");
+		RunUntil(() => Gem.FSM.CurrState.Name == "ChooseStartingPoint");
 		Gem.FSM.SignalOnStateChanged += (prev, curr) => m_states.Add(curr.Name);
-		Gem.Scene.LoadScene("Game");
-		List<Level> levels = null;
-		LevelLoaderLocal loader = new LevelLoaderLocal();
-		loader.SignalOnLevelsLoaded += loaded => levels = loaded;
-		loader.Load(new List<string> { "Level682" });
-		RunUntil(() => levels != null);
-		player.CurrGame = new Game { Key = "Game.1", Type = (int)type, CurrLevel = levels[0], Challenge = new Course { Key = "Course.Pines", NumPlayers = 4 } };
 		return player.CurrGame;
 	}
 
@@ -31,19 +27,22 @@ public class GameSceneTests : EngineTest
 	}
 
 	[Fact]
-	public void TiedPlayersAreZoomedOnMarkedInDistanceOrderAndTheGameIsSent()
+	public void TiedPlayersAreZoomedOnTheHoleAndPlacedInDistanceOrder()
 	{
-		Game game = _startGame(GameType.QUICK_GAME);
-		GamePlayer main = _addPlayer(game, Main.instance.Player.Key, 0.2f, 0);
-		GamePlayer other = _addPlayer(game, "Player.Other", 0.4f, 1);
+		Game game = _startGame(GameType.FRIENDS);
+		GamePlayer main = _addPlayer(game, Main.instance.Player.Key, 0.65f, 0);
+		GamePlayer rival = _addPlayer(game, "Player.Other", 0.15f, 0);
 
 		Gem.FSM.ChangeState("InitTieBreakResult");
 		CameraController camera = BMUI.PlayGameObjs.MainCamera;
-		RunUntil(() => Main.instance.Player.MoneyPrimary == 100);
+		RunUntil(() => Gem.FSM.CurrState.Name == "PlayersRoom");
 
 		Assert.Equal(new[] { "InitTieBreakResult", "ZoomTieBreak", "ShowTieBreakMarkers", "ResultsTieBreak", "WaitForServerMsg", "PlayersRoom" }, m_states);
-		Assert.Equal("1/2", main.Ball.TieBreakMarker.TxtRank.text);
-		Assert.Equal("2/2", other.Ball.TieBreakMarker.TxtRank.text);
+		Assert.Equal("2/2", main.Ball.TieBreakMarker.TxtRank.text);
+		Assert.Equal("1/2", rival.Ball.TieBreakMarker.TxtRank.text);
+		Assert.Equal(new[] { 1, 0 }, new[] { main.FinalPosition, rival.FinalPosition });
+		Assert.Equal(0, Main.instance.Player.MoneyPrimary);
+		Assert.Equal(new Vector3(5f, 5f, camera.transform.localPosition.z), camera.transform.localPosition);
 		Assert.Equal(52f, camera.Zoom);
 	}
 
@@ -138,8 +137,9 @@ public class GameSceneTests : EngineTest
 		Engine.Run(1);
 		Assert.NotEqual(0f, collectable.GraphicsTransform.localPosition.y);
 
-		collectable.Collect(ball);
-		collectable.Collect(ball);
+		Collision2D touch = new Collision2D(collectable.gameObject, new ContactPoint2D[0], Vector2.zero);
+		Physics2D.SendCollision(ball.gameObject, touch, false);
+		Physics2D.SendCollision(ball.gameObject, touch, false);
 
 		Assert.Equal(1, ball.CurrNumItemsCollected);
 		Assert.False(collectable.GraphicsTransform.gameObject.activeSelf);

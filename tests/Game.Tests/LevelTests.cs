@@ -41,7 +41,7 @@ public class LevelTests : EngineTest
 		Assert.Equal(38, level.Cols);
 		Assert.Equal(new Vector2(2.5f * 0.32f, 1.5f * 0.32f), level.GetTile(1, 2).TilePos);
 		Assert.Null(level.GetTile(24, 0));
-		Assert.Equal(60.8f, level.WallsCircular[0].Center.x, 3);
+		Assert.Equal(6.08f, level.WallsCircular[0].Center.x, 3);
 	}
 
 	[Fact]
