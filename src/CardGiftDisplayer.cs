@@ -43,6 +43,11 @@ public class CardGiftDisplayer : MonoBehaviour
 	{
 		if (m_time < 0f || !AutomaticalyHide)
 		{
+			// While it waits for a tap, a tap hides it.
+			if (m_card != null && Input.GetMouseButtonDown(0))
+			{
+				Hide();
+			}
 			return;
 		}
 		m_time += Time.deltaTime;

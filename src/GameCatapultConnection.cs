@@ -32,7 +32,7 @@ public class GameCatapultConnection
 		ChatMsgDTO message = (ChatMsgDTO)dto.Attachment;
 		if (Main.HasInstance && Main.instance.Player != null)
 		{
-			Main.instance.Player.Chat.AddMessage((ChatMsgType)message.MsgType, message.FromKey);
+			Main.instance.Player.Chat.AddMessage(message.GameKey, (ChatMsgType)message.MsgType, message.FromKey);
 		}
 		if (SignalOnChat != null)
 		{

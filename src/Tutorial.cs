@@ -692,6 +692,7 @@ public class Tutorial
 		else if (m_state == TutoState.CLEAN_UP)
 		{
 			m_tutoUI.gameObject.SetActive(false);
+			m_handAnim = null;
 			Gem.FSM.ChangeState("WaitForServerMsg");
 		}
 	}

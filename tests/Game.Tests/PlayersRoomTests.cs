@@ -100,6 +100,34 @@ public class PlayersRoomTests : EngineTest
 	}
 
 	[Fact]
+	public void FriendAddedFromTheRoomIsAddedAndTheGameEnds()
+	{
+		_finishMatch();
+		string log = CaptureLog(() =>
+		{
+			m_ui.PlayersDisplayer[1].PlayerEndLevelDisplayer.BtnAddFriends.onClick.Invoke();
+			RunUntil(() => m_player.Friends.Friends.Count == 1);
+		});
+
+		Assert.Equal((string)m_other["Key"], m_player.Friends.Friends[0].Key);
+		Assert.Contains("[Tracking] invite_friends PlayersRoom 1", log);
+		Assert.Equal("CleanUpGame", Gem.FSM.CurrState.Name);
+		Assert.True(Gem.FSM.GetState<StatePlayersRoom>().BackToHome);
+		Assert.Null(m_player.CurrGame);
+	}
+
+	[Fact]
+	public void ChatOfAnotherGameIsNotReplayedInTheRoom()
+	{
+		m_player = BootAndLogin();
+		m_player.Chat.AddMessage("Game.Before", ChatMsgType.HELLO, "Player.Old");
+		m_player.CurrGame = new Game { Key = "Game.Now" };
+		m_player.Chat.AddMessage("Game.Now", ChatMsgType.THANKS, "Player.New");
+
+		Assert.Equal(new[] { "Player.New" }, m_player.Chat.GetLivingMessages().ConvertAll(message => message.fromKey));
+	}
+
+	[Fact]
 	public void RoomWithoutParamsGoesToError()
 	{
 		BootAndLogin();

@@ -21,11 +21,11 @@ public class ProfileTests : EngineTest
 		Engine.Reset();
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Player player = BootAndLogin();
-		UserDTO found = new UserDTO { Key = friend.Key, GolfUID = friend.GolfUID, CurrLevel = 7, PlayerRank = new PlayerRank { RankID = 2 } };
+		UserDTO found = new UserDTO { Key = friend.Key, GolfUID = friend.GolfUID, GolfNickname = "Ace", CurrLevel = 7, PlayerRank = new PlayerRank { RankID = 2 } };
 
 		PopupFriendResult popup = _friendResult();
 		popup.SetUser(found, friend.GolfUID);
-		Assert.Equal("Golfer " + friend.GolfUID, popup.TxtFriendName.text);
+		Assert.Equal("Ace", popup.TxtFriendName.text);
 		Assert.Equal("7", popup.TxtFriendLevel.text);
 		Assert.Equal("8", popup.PlayerRankingDisplayer.TxtRank.text);
 		Assert.Equal(96f, popup.FriendAvatar.sprite.rect.width);
@@ -38,6 +38,7 @@ public class ProfileTests : EngineTest
 		PopupFriendResult again = _friendResult();
 		again.SetUser(new UserDTO { Key = friend.Key, GolfUID = friend.GolfUID }, friend.GolfUID);
 		Assert.False(again.BtnAdd.interactable);
+		Assert.Equal(new[] { "Ace", "7" }, new[] { again.TxtFriendName.text, again.TxtFriendLevel.text });
 		Assert.Same(found, Main.instance.UserDB.AddOrUpdateUser(new UserDTO { Key = friend.Key }));
 	}
 

@@ -49,7 +49,7 @@ public class TutorialTests : EngineTest
 	}
 
 	[Fact]
-	public void TutorialGoesThroughBothHolesAndTheCardTrackingEachStepOnce()
+	public void TutorialGoesThroughBothHolesAndTheTappedCardToCleanUpTrackingEachStepOnce()
 	{
 		string log = CaptureLog(() =>
 		{
@@ -85,13 +85,17 @@ public class TutorialTests : EngineTest
 			RunUntil(() => m_ui.CardGiftDisplayer.TxtCard.text != "");
 			Assert.Equal("Card.FreeSoloGame", m_ui.CardGiftDisplayer.TxtCard.text);
 			Engine.Run(10);
-			m_ui.CardGiftDisplayer.Hide();
+			Assert.True(m_ui.CardGiftDisplayer.gameObject.activeSelf);
+			_tap();
 			Assert.Equal(Localise.Get(LocaliseConstants.TUTO_WIN_FIRST_CARD), _instructions());
 			_tap();
 			Assert.True(m_ui.BtnStart.activeSelf);
 			m_ui.BtnStartButton.onClick.Invoke();
 			Assert.False(m_ui.gameObject.activeSelf);
 			RunUntil(() => Gem.FSM.CurrState.Name == "PlayersRoom");
+			Engine.Run(20);
+			((PlayersRoomUIController)BMUI.CurrController).BtnBack.onClick.Invoke();
+			Assert.Equal("CleanUpGame", Gem.FSM.CurrState.Name);
 		});
 
 		Assert.DoesNotContain("Exception:", log);
