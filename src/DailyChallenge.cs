@@ -3,10 +3,11 @@ using System.Collections.Generic;
 using ObvoVan.Gem;
 
 /// <summary>
-/// One day of the daily challenge, from the data files: the par to beat and the prize.
+/// One day of the daily challenge, from the data files: a course (its levels), the par to beat and
+/// the prize.
 /// </summary>
 [Serializable]
-public class DailyChallenge : CEntity
+public class DailyChallenge : Course
 {
 	private const string M_KEY_LOCATION = "DailyChallenge.";
 

@@ -28,7 +28,6 @@ public class Player : UserDTO
 		ServerClassName = "com.obvovan.masters.server.model.user.Player";
 	}
 
-	/// <summary>Whether the player has amount of the money (a MoneyType code).</summary>
 	/// <summary>The gold a tournament pays its winner.</summary>
 	public long GetChallengeJackpotPrimary(Tournament tournament)
 	{
@@ -40,6 +39,7 @@ public class Player : UserDTO
 		return tournament.NumCardsToWin;
 	}
 
+	/// <summary>Whether the player has amount of the money (a MoneyType code).</summary>
 	public bool CanAfford(int moneyType, int amount)
 	{
 		return (moneyType == (int)MoneyType.PRIMARY ? MoneyPrimary : MoneySecondary) >= amount;

@@ -213,23 +213,23 @@ public class PopupBuyInGameProduct : GamePopup
                 if (strenthInPercenteges > 0)
                 {
                     TxtStrength.color = M_GOLD_COLOR;
-                    TxtStrength.text = "+" + strenthInPercenteges;
+                    TxtStrength.text = "+" + ball.BonusForcePCI.toPCI();
                 }
                 else
                 {
                     TxtStrength.color = Color.white;
-                    TxtStrength.text = strenthInPercenteges + string.Empty;
+                    TxtStrength.text = ball.BonusForcePCI.toPCI();
                 }
 
                 if (precisionInPercenteges > 0)
                 {
                     TxtPrecision.color = M_GOLD_COLOR;
-                    TxtPrecision.text = "+" + precisionInPercenteges;
+                    TxtPrecision.text = "+" + ball.BonusPrecisionPCI.toPCI();
                 }
                 else
                 {
                     TxtPrecision.color = Color.white;
-                    TxtPrecision.text = precisionInPercenteges + string.Empty;
+                    TxtPrecision.text = ball.BonusPrecisionPCI.toPCI();
                 }
 
 

@@ -209,7 +209,7 @@ public class PopupSpecialDiscover : GamePopup
     {
         Gem.SoundManager.PlaySound(Main.instance.MainSounds.SOUND_CLICK, 1);
         // The state changes before the popup hides.
-        Gem.FSM.ChangeState("SoloChallenge", null);
+        Gem.FSM.ChangeState("SoloChallenge", m_golfMastersTeamSelected);
         Hide(true, true);
     }
 }

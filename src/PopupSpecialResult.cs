@@ -140,6 +140,7 @@ public class PopupSpecialResult : GamePopup
     /// <param name="playerScore">Player score.</param>
     public void Init(PrizeWon prize, int playerScore)
     {
+        m_hasCards = false;
         WonContainer.SetActive(false);
         LoseContainer.SetActive(false);
                 

@@ -201,15 +201,21 @@ public class SpecialLeaderboardRewardsDisplayer : MonoBehaviour
             numPrimes++;
         }
 
-        // Exactly one reward kind uses the simple layout. Zero kinds also falls through to the
-        // double layout, with no amounts written.
+        // Exactly one reward kind uses the simple layout, two or more the double one; with none,
+        // no layout shows.
         if (numPrimes == 1)
         {
             this._setSimplePrize(prize, hasCard, hasGold, hasDiamonds);
         }
-        else
+        else if (numPrimes > 1)
         {
             this._setDoublePrize(prize, hasCard, hasGold, hasDiamonds);
+        }
+        else
+        {
+            this.PrizeSimpleGO.SetActive(false);
+            this.PrizeDoubleGO.SetActive(false);
+            this.PrizeBallGO.SetActive(false);
         }
     }
 
@@ -283,8 +289,8 @@ public class SpecialLeaderboardRewardsDisplayer : MonoBehaviour
         this.PrizeDoubleGO.SetActive(true);
         this.PrizeBallGO.SetActive(false);
 
-        // The card count has its own text, but gold and diamonds share one icon and one amount. If
-        // both are present, diamonds are written last and overwrite gold.
+        // The card count has its own text, but gold and diamonds share one icon and one amount, so
+        // gold is shown when both are present.
         if (hasCard)
         {
             this.TxtDoubleCardAmount.text = StringFormatUtil.FormatInteger(prize.NumCards);
@@ -296,7 +302,7 @@ public class SpecialLeaderboardRewardsDisplayer : MonoBehaviour
             this.TxtDoubleMoneyAmount.text = StringFormatUtil.FormatInteger(prize.MoneyPrimary);
         }
 
-        if (hasDiamonds)
+        else if (hasDiamonds)
         {
             this.ImgDoubleRewards.sprite = this.SpriteDiamond;
             this.TxtDoubleMoneyAmount.text = StringFormatUtil.FormatInteger(prize.MoneySecondary);

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The "Login" state: connects to the server and logs in with the session kept in PlayerSave, or
-/// as a new player, then makes the reply Main's player and keeps its session.
+/// as a new player, then makes the reply Main's player, keeps its session and asks for the store's
+/// promotion and the player's card collection.
 /// </summary>
 public class StateLogin : State
 {
@@ -34,6 +35,7 @@ public class StateLogin : State
 			Catapult.User = new UserCatapultConnection();
 		}
 		Catapult.Promotion.GetCommercialPromotion();
+		Catapult.GameOfCrowns.GetPlayerGOCCards();
 
 		PlayerSave playerSave = PlayerSave.Get();
 		playerSave.SessionToken = player.SessionToken;

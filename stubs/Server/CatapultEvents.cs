@@ -23,6 +23,7 @@ public class CatapultEvents
 	private const int CARDS_TO_FINISH_FAMILY = 45;
 	private const int GAME_TYPE_AI = 2;
 	private const int GAME_TYPE_MASTERS = 4;
+	private const int GAME_TYPE_SOLO_CHALLENGE = 5;
 	private const int PROMOTION_DISCOUNT = 50;
 	private const int PROMOTION_HOURS = 24;
 	// A new player starts with enough collection points to complete every family (1200 each).
@@ -203,7 +204,8 @@ public class CatapultEvents
 
 	// XP for every player beaten and the game played. The winner gets gold and a card for every
 	// player beaten, a notch (a rank every NOTCHES_PER_RANK) and, in Masters and AI games, a
-	// victory; a loser loses a notch from FIRST_RANK_TO_LOSE_NOTCHES up.
+	// victory; a loser loses a notch from FIRST_RANK_TO_LOSE_NOTCHES up. A solo challenge's score
+	// adds to the player's special event score.
 	private JObject _finishGame(ServerPlayer player, string gameKey, int type, JArray scores)
 	{
 		JToken own = null;
@@ -241,6 +243,10 @@ public class CatapultEvents
 		if (hasWon && (type == GAME_TYPE_AI || type == GAME_TYPE_MASTERS))
 		{
 			player.NumMastersCardVictories++;
+		}
+		if (type == GAME_TYPE_SOLO_CHALLENGE)
+		{
+			player.SpecialScore += (int)own["TotalScore"];
 		}
 		return new JObject
 		{

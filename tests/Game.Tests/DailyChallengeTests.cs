@@ -145,10 +145,12 @@ public class DailyChallengeTests : EngineTest
 	{
 		Player player = BootAndLogin();
 		player.DailyChallenge = null;
-		Ball ball = new GameObject("Ball").AddComponent<Ball>();
-		Game game = new Game { Challenge = new Course { Key = "DailyChallenge.Day2" } };
-		game.Players.Add(new GamePlayer { Key = player.Key, IsMainPlayer = true, Ball = ball });
+		Game game = Game.CreateForMainPlayer("Game.Daily", GameType.DAILY_CHALLENGE, LocalDB.Get<DailyChallenge>("DailyChallenge.Day2"), player.Key, null);
 		player.CurrGame = game;
+		Gem.FSM.ChangeState("BuildLevel");
+		RunUntil(() => Gem.FSM.CurrState.Name == "ChooseStartingPoint");
+		Assert.Equal("Level389", game.CurrLevel.Name);
+		Ball ball = game.GetMainGamePlayer().Ball;
 		SoloPlayerChallengeUIContainer panel = new GameObject("Panel").AddComponent<SoloPlayerChallengeUIContainer>();
 		int msgHidden = 0;
 		panel.SignalOnDailyChallengeMsgHidden += () => msgHidden++;

@@ -33,7 +33,7 @@ public class HomeButtonTests : EngineTest
 	public void DiamondsOfferAndCardsCollectionShowWithTheirTags()
 	{
 		Player player = BootAndLogin();
-		player.GOCCards = new PlayerGOCCards();
+		RunUntil(() => player.GOCCards != null);
 		Assert.Equal(Localise.Get(LocaliseConstants.DIAMONDS_PERCENTAGE_OFFERS), _button<BtnHomeDiamondsOffer>().TxtDiamondsOffers.text);
 		Assert.True(_button<BtnHomeSliderCardsCollection>().gameObject.activeSelf);
 

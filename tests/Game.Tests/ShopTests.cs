@@ -30,7 +30,7 @@ public class ShopTests : EngineTest
 		popup.Show();
 
 		Assert.True(popup.BallSkinDisplayer.activeSelf);
-		Assert.StartsWith("+15", popup.TxtStrength.text);
+		Assert.Equal("+15", popup.TxtStrength.text);
 		Assert.Equal(new Color(1f, 231f / 255f, 99f / 255f), popup.TxtStrength.color);
 		Assert.Equal("120", popup.TxtPrice.text);
 		Assert.True(popup.PrimaryMoneyDisplayer.activeSelf);

@@ -23,7 +23,7 @@ public class SpecialEventTests : EngineTest
 		Player player = BootAndLogin();
 		PopupSpecialDiscover popup = new GameObject("Discover").AddComponent<PopupSpecialDiscover>();
 		List<GolfMastersTeamType> chosen = new List<GolfMastersTeamType>();
-		popup.SignalOnSelectBall += team => { chosen.Add(team); player.GolfMastersTeam = team; };
+		popup.SignalOnSelectBall += team => chosen.Add(team);
 		popup.Init(LocalDB.Get<SpecialCollectGroups>(MASTERS));
 		popup.Show();
 		Assert.False(popup.Page2GO.activeSelf);
@@ -66,6 +66,9 @@ public class SpecialEventTests : EngineTest
 		List<SpecialLeaderboardDisplayer> rows = _rows(popup);
 		Assert.Equal(12, rows.Count);
 		Assert.Equal(rows[0].RewardsDisplayer.SpriteMedal1, rows[0].RewardsDisplayer.ImgMedal.sprite);
+		Assert.True(rows[0].RewardsDisplayer.PrizeDoubleGO.activeSelf);
+		Assert.Equal(rows[0].RewardsDisplayer.SpriteGold, rows[0].RewardsDisplayer.ImgDoubleRewards.sprite);
+		Assert.Equal("3,000", rows[0].RewardsDisplayer.TxtDoubleMoneyAmount.text);
 		Assert.Equal("Ava", rows[1].PlayerDisplayer.TxtName.text);
 		Assert.Equal(rows[2].RewardsDisplayer.SpriteMedal2, rows[2].RewardsDisplayer.ImgMedal.sprite);
 		Assert.Equal("2", rows[3].PlayerDisplayer.TxtRanking.text);
@@ -83,6 +86,21 @@ public class SpecialEventTests : EngineTest
 		SpecialLeaderboardDisplayer mine = _rows(popup).Find(row => row.PlayerDisplayer.gameObject.activeSelf && row.PlayerDisplayer.MainPlayerHighlight.activeSelf);
 		Assert.Equal("8", mine.PlayerDisplayer.TxtRanking.text);
 		Assert.True(popup.GridLayout.transform.localPosition.y > 0f);
+	}
+
+	[Fact]
+	public void AFinishedSoloChallengeAddsItsScoreToTheSpecialScore()
+	{
+		Player player = BootAndLogin();
+		player.CurrGame = Game.CreateForMainPlayer("Game.Solo.Scored", GameType.SOLO_CHALLENGE, LocalDB.Get<Course>("Course.SoloChallenge"), player.Key, null);
+		player.CurrGame.GetMainGamePlayer().TotalScore = 420;
+		Gem.FSM.ChangeState("WaitForServerMsg");
+		RunUntil(() => Gem.FSM.CurrState.Name != "WaitForServerMsg");
+
+		Main.instance.Catapult.Special.GetSpecialCollectGroupScore();
+		RunUntil(() => player.SpecialCollectGroupScore == 420);
+		// The scored player would sit in every later test's special group.
+		StopServer();
 	}
 
 	[Fact]
@@ -129,6 +147,10 @@ public class SpecialEventTests : EngineTest
 		result.BtnOK.onClick.Invoke();
 		Assert.True(result.IsShowing);
 		Assert.Equal("Card.Gold_100", result.CardGiftManager.CardsShown[0].Key);
+		result.BtnOK.onClick.Invoke();
+		Assert.False(result.IsShowing);
+		result.Init(null, 10);
+		result.Show();
 		result.BtnOK.onClick.Invoke();
 		Assert.False(result.IsShowing);
 
