@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// The "Login" state: connects to the server and logs in with the session kept in PlayerSave, or
 /// as a new player, then makes the reply Main's player, keeps its session and asks for the store's
-/// promotion and the player's card collection.
+/// promotion and the player's card collection; after a dropped connection it goes on to
+/// DisconnectedManager.RETURN_TO_STATE.
 /// </summary>
 public class StateLogin : State
 {
@@ -46,5 +47,11 @@ public class StateLogin : State
 		tagsSave.TagsEndMS = player.Tags.TimedTags;
 		tagsSave.Save();
 		Debug.Log("[Login] logged in as " + player.Key + " (GolfUID " + player.GolfUID + ")");
+		string returnToState = DisconnectedManager.RETURN_TO_STATE;
+		DisconnectedManager.Clear();
+		if (returnToState != null)
+		{
+			FSM.ChangeState(returnToState);
+		}
 	}
 }

@@ -116,4 +116,21 @@ public class ConnectionTests : EngineTest
 		Assert.Null(Main.instance.Catapult.SessionToken);
 		RunUntil(() => Main.instance.Player != null);
 	}
+
+	[Fact]
+	public void ADroppedConnectionLogsInAgainAndGoesOnToTheStateToReturnTo()
+	{
+		Player player = BootAndLogin();
+		DisconnectedManager.RETURN_TO_STATE = "ChooseStartingPoint";
+		List<string> states = new List<string>();
+		// The server is back by the time the game logs in again.
+		Gem.FSM.SignalOnStateChanged += (prev, curr) => { states.Add(curr.Name); if (curr.Name == "Login") StartServer(); };
+
+		StopServer();
+		RunUntil(() => Gem.FSM.CurrState.Name == "ChooseStartingPoint");
+
+		Assert.Equal(new[] { "Disconnect", "Login", "ChooseStartingPoint" }, states);
+		Assert.NotSame(player, Main.instance.Player);
+		Assert.Null(DisconnectedManager.RETURN_TO_STATE);
+	}
 }

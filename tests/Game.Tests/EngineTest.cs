@@ -29,14 +29,20 @@ public abstract class EngineTest : IDisposable
 	/// <summary>Makes the boot object as the host does, with the server stand-in up.</summary>
 	protected static GameObject Boot()
 	{
-		if (s_server == null)
-		{
-			s_server = GameServer.Start(GameServer.DEFAULT_PORT);
-		}
+		StartServer();
 		GameObject boot = new GameObject("Boot");
 		boot.AddComponent<Gem>();
 		boot.AddComponent<Main>();
 		return boot;
+	}
+
+	/// <summary>Starts the server stand-in, a new one with no players, unless it is up.</summary>
+	protected static void StartServer()
+	{
+		if (s_server == null)
+		{
+			s_server = GameServer.Start(GameServer.DEFAULT_PORT);
+		}
 	}
 
 	/// <summary>Stops the server stand-in; the next Boot starts it again.</summary>

@@ -13,8 +13,9 @@ namespace ObvoVan.Gem
 	/// order; the reply {attachment | error} is handled on the main thread in a later frame, by the
 	/// callback given to Publish or else by the one added for the event. A reply also brings the
 	/// server's notifications {event, attachment}, handled by the callbacks added for them; while
-	/// logged in, a ping every PING_TIME_S (real time) asks for them. The server's address is read from the
-	/// setting file Resources/Settings/Server.
+	/// logged in, a ping every PING_TIME_S (real time) asks for them; a ping that finds no connection
+	/// hands on to DisconnectedManager. The server's address is read from the setting file
+	/// Resources/Settings/Server.
 	/// </summary>
 	public class CatapultClient
 	{
@@ -95,7 +96,7 @@ namespace ObvoVan.Gem
 		{
 			if (SessionToken != null && (DateTime.UtcNow - m_lastPublishTime).TotalSeconds >= PING_TIME_S)
 			{
-				Publish(M_EVENT_PING, null, dto => { });
+				Publish(M_EVENT_PING, null, _onPing);
 			}
 			List<Action> ready = new List<Action>();
 			lock (m_replies)
@@ -113,6 +114,14 @@ namespace ObvoVan.Gem
 			foreach (Action reply in ready)
 			{
 				reply();
+			}
+		}
+
+		private void _onPing(CEventDTO dto)
+		{
+			if (dto.Error != null && dto.Error.Type == M_ERROR_NO_CONNECTION)
+			{
+				DisconnectedManager.OnConnectionLost();
 			}
 		}
 
