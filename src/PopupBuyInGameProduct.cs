@@ -204,13 +204,10 @@ public class PopupBuyInGameProduct : GamePopup
 
             if (ball != null)
             {
-                // The bonus is stored as a fraction, for example 0.15 becomes 15, shown as "+15".
-                float strenthInPercenteges = ball.BonusForcePCI.ToClientFloat() * 100;
-                float precisionInPercenteges = ball.BonusPrecisionPCI.ToClientFloat() * 100;
-
-                // Only a positive bonus is gold and gets a "+"; zero and negative values are white
-                // with no sign.
-                if (strenthInPercenteges > 0)
+                // The bonus is stored in thousandths, for example 150 is shown as "+15". Only a
+                // positive bonus is gold and gets a "+"; zero and negative values are white with no
+                // sign.
+                if (ball.BonusForcePCI > 0)
                 {
                     TxtStrength.color = M_GOLD_COLOR;
                     TxtStrength.text = "+" + ball.BonusForcePCI.toPCI();
@@ -221,7 +218,7 @@ public class PopupBuyInGameProduct : GamePopup
                     TxtStrength.text = ball.BonusForcePCI.toPCI();
                 }
 
-                if (precisionInPercenteges > 0)
+                if (ball.BonusPrecisionPCI > 0)
                 {
                     TxtPrecision.color = M_GOLD_COLOR;
                     TxtPrecision.text = "+" + ball.BonusPrecisionPCI.toPCI();

@@ -301,7 +301,6 @@ public class SpecialLeaderboardRewardsDisplayer : MonoBehaviour
             this.ImgDoubleRewards.sprite = this.SpriteGold;
             this.TxtDoubleMoneyAmount.text = StringFormatUtil.FormatInteger(prize.MoneyPrimary);
         }
-
         else if (hasDiamonds)
         {
             this.ImgDoubleRewards.sprite = this.SpriteDiamond;
