@@ -33,9 +33,12 @@ public class BtnHomeBallsOffer : BtnHomeDisplayer
 
             if (m_packProduct != null)
             {
-                // With no pack the list is not rebuilt, so a list cached by an earlier call can
-                // still make this return true.
                 m_availableBalls = _getAvailableBall(m_packProduct.FirstIAPBallCategory);
+            }
+            else
+            {
+                // With no pack there is no ball to offer, whatever an earlier call cached.
+                m_availableBalls = null;
             }
 
             return m_availableBalls != null && m_availableBalls.Count > 0;

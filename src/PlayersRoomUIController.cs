@@ -109,6 +109,7 @@ public class PlayersRoomUIController : UIControllerBase {
 					string seasonSubTitle = Gem.Localise.Get(LocaliseConstants.RANKING_SEASON_TITLE);
 					seasonSubTitle = seasonSubTitle.Replace(LocaliseConstants.RANKING_SEASON_TITLE_TAG, Season.Current.Num + "");
 					TxtSubTitle.text = seasonSubTitle;
+					TxtSubTitle.gameObject.SetActive(true);
 				}
 			}
 		}
@@ -275,8 +276,7 @@ public class PlayersRoomUIController : UIControllerBase {
 		
 		if (FireworkSystem != null && FireworkSystem.isActiveAndEnabled) {
 			m_currentTimeFireWork += Time.deltaTime;
-			// The timer is never reset here, so once it passes the limit a later reactivation
-			// turns off again on the next frame.
+			// The timer restarts each time _activeFirework turns the fireworks on.
 			if (m_currentTimeFireWork >= FireworkSystem.MAX_TIME_FIREWORK) {
 				FireworkSystem.gameObject.SetActive(false);
 				// Home music comes back only when the fireworks end by timeout.
@@ -746,12 +746,13 @@ public class PlayersRoomUIController : UIControllerBase {
 			yield break;
 		}
 		FireworkSystem.Contener = FXContener;
+		m_currentTimeFireWork = 0.0f;
 		FireworkSystem.gameObject.SetActive(true);	
 	}
 	
 	private void _onPlayerSendChat(ChatMsgType type) {
 		// Sanity Check
-		if (m_chatMsgDisplayed.Length <= 0) {
+		if (m_chatMsgDisplayed == null || m_chatMsgDisplayed.Length <= 0) {
 			return;
 		}
 		

@@ -24,7 +24,7 @@ TxtPopupTitle.text=Localise.Get(LocaliseConstants.VALENTINES_EVENT_POPUP_REWARDS
 TxtScore.text=StringFormatUtil.FormatInteger(prize.FinalPos);
 // Gold and diamonds need an amount above zero to count; a prize with only zero amounts and no
 // cards falls through to the lost view.
-TxtOk.text=Localise.Get(LocaliseConstants.VALENTINES_EVENT_POPUP_REWARDS_BTN);if(prize.PrizeWon.InGameProductKey!=null){_initBall(prize.PrizeWon.InGameProductKey);}else if(prize.PrizeWon.MoneyPrimary>0){_initGold(prize.PrizeWon.MoneyPrimary);}else if(prize.PrizeWon.MoneySecondary>0){_initDiamond(prize.PrizeWon.MoneySecondary);}else if(prize.PrizeWon.CardKeysMap!=null){_initCards(prize.PrizeWon.CardKeysMap);}else{_initLose();}}
+TxtOk.text=Localise.Get(LocaliseConstants.VALENTINES_EVENT_POPUP_REWARDS_BTN);if(prize.PrizeWon.InGameProductKey!=null){_initBall(prize.PrizeWon.InGameProductKey);}else if(prize.PrizeWon.MoneyPrimary>0){_initGold(prize.PrizeWon.MoneyPrimary);}else if(prize.PrizeWon.MoneySecondary>0){_initDiamond(prize.PrizeWon.MoneySecondary);}else if(prize.PrizeWon.CardKeysMap!=null&&prize.PrizeWon.CardKeysMap.Count>0){_initCards(prize.PrizeWon.CardKeysMap);}else{_initLose();}}
 public override void OnPointerClickOnScreenBg(){}
 void _onClose(){SoundManager.PlaySound(Main.instance.MainSounds.SOUND_CLICK);if(m_hasCards){_showCards(); }else{Hide(true,true);}}
 void _showCards(){m_hasCards=false;CardGiftManager.gameObject.SetActive(true);CardGiftManager.Show(m_cards,true,true,false);}

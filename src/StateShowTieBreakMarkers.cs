@@ -120,6 +120,7 @@ public class StateShowTieBreakMarkers : StateUIBase<GameUIController>
         int markerCount = players != null ? players.Count : 0;
 		Ball currentPlayerBall = null;
         int numMarkersWithBall = 0;
+        int lastMarkerId = 0;
 		// Players with no ball keep their rank slot but show no marker; the count still uses the
 		// full list, so the ranks stay tied to the sorted order.
 		for ( markerId = 0; markerId < markerCount; ++markerId)
@@ -132,6 +133,7 @@ public class StateShowTieBreakMarkers : StateUIBase<GameUIController>
 
             currentPlayerBall.ShowTieBreakResult(markerId, markerCount);
             ++numMarkersWithBall;
+            lastMarkerId = markerId;
         }
 
         if (GameTypeExtension.IsSoloChallenge(m_game.TypeAsGameType))
@@ -164,9 +166,9 @@ public class StateShowTieBreakMarkers : StateUIBase<GameUIController>
             if (m_tween == null) m_tween = Tween.Get();
             m_tween.SignalOnFinished -= _onMarkerAnimationFinished;
             m_tween.SignalOnFinished += _onMarkerAnimationFinished;
-            // Waits until the last staggered marker has finished, e.g. 3 markers wait 2 ×
-            // DELAY_PER_POSITION_S + ANIMATION_TIME_S.
-            m_tween.TweenWait((numMarkersWithBall - 1) * TieBreakMarker.DELAY_PER_POSITION_S + TieBreakMarker.ANIMATION_TIME_S);
+            // Waits until the last staggered marker has finished, e.g. a last marker at slot 2 waits
+            // 2 × DELAY_PER_POSITION_S + ANIMATION_TIME_S.
+            m_tween.TweenWait(lastMarkerId * TieBreakMarker.DELAY_PER_POSITION_S + TieBreakMarker.ANIMATION_TIME_S);
         }
     }
 

@@ -14,8 +14,9 @@ public class TileBreakableWall : MonoBehaviour
         {
             var ball = collision.gameObject.GetComponent<Ball>();
             // The exit breaks the tile only when the ball's last applied force does not point
-            // against the contact normal; otherwise the ball keeps the tile.
-            if(Vector2.Dot(ball.LastForceHit.normalized, collision.contacts[0].normal) < 0)
+            // against the contact normal; otherwise the ball keeps the tile. An exit without
+            // contact points has no normal to test, so it breaks the tile.
+            if(collision.contacts.Length > 0 && Vector2.Dot(ball.LastForceHit.normalized, collision.contacts[0].normal) < 0)
             {
                 return;
             }

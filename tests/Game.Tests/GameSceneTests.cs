@@ -106,13 +106,16 @@ public class GameSceneTests : EngineTest
 	}
 
 	[Fact]
-	public void WallBreaksOnceWhenTheBallHitsItWhileMoving()
+	public void WallBreaksOnceWhenTheBallHitsOrLeavesItWhileMoving()
 	{
 		Boot();
 		GameObject wall = new GameObject("Wall");
 		wall.AddComponent<TileBreakableWall>();
+		GameObject left = new GameObject("Left wall");
+		left.AddComponent<TileBreakableWall>();
 		Ball ball = new GameObject("Ball").AddComponent<Ball>();
 		Collision2D hit = new Collision2D(ball.gameObject, new[] { new ContactPoint2D(new Vector2(0f, 1f)) }, new Vector2(3f, 4f));
+		Collision2D leave = new Collision2D(ball.gameObject, new ContactPoint2D[0], new Vector2(3f, 4f));
 
 		string log = CaptureLog(() =>
 		{
@@ -121,10 +124,12 @@ public class GameSceneTests : EngineTest
 			Gem.FSM.ChangeState("BallMoving");
 			Physics2D.SendCollision(wall, hit, false);
 			Physics2D.SendCollision(wall, hit, true);
+			Physics2D.SendCollision(left, leave, true);
 		});
 
 		Assert.False(wall.activeSelf);
-		Assert.Single(System.Text.RegularExpressions.Regex.Matches(log, "PlaySound SOUND_TOUCH_WALL volume 0.5"));
+		Assert.False(left.activeSelf);
+		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "PlaySound SOUND_TOUCH_WALL volume 0.5").Count);
 	}
 
 	[Fact]

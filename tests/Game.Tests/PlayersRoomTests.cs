@@ -68,6 +68,13 @@ public class PlayersRoomTests : EngineTest
 		Assert.Equal("1", m_ui.RankingDisplayers[0].TxtNotches.text);
 		Assert.Equal(new[] { "Card.FreeSoloGame", "Card.FreeWCTournament" }, cardsShown);
 		Assert.Equal(200, m_player.MoneyPrimary);
+
+		// A second win on the same room lights the fireworks again for their full time.
+		RunUntil(() => !m_ui.FireworkSystem.gameObject.activeSelf);
+		m_ui.InitEndLevel(1, 0f, 0, 0, new List<string>(), 1, m_player.PlayerRank, m_player.PlayerRank);
+		RunUntil(() => m_ui.FireworkSystem.gameObject.activeSelf);
+		Engine.Frame();
+		Assert.True(m_ui.FireworkSystem.gameObject.activeSelf);
 	}
 
 	[Fact]
