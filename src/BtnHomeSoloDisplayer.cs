@@ -128,7 +128,7 @@ public class BtnHomeSoloDisplayer : BtnHomeDisplayer
 
         // Remaining time in seconds is the special's end timestamp minus the current UTC
         // timestamp; for example 1000 - 400 gives a 600-second countdown.
-        TimerDisplayer.Init((long)m_currSpecial.End.GetUTCTimestampS() - System.DateTime.Now.GetUTCTimestampS());
+        TimerDisplayer.Init(m_currSpecial.End.GetUTCTimestampS() - System.DateTime.Now.GetUTCTimestampS());
         TxtCurrentPointEvent.text = StringFormatUtil.FormatInteger(score);
 
 

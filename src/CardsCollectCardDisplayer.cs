@@ -64,10 +64,10 @@ public class CardsCollectCardDisplayer : MonoBehaviour
             CardButton.gameObject.SetActive(true);
         }
         // Gives fillAmount a 0 to 1 ratio: 3 of 8 cards is 300 / 800 = 0.375.
-        float num1 = currNumCards * 100f;
-        float num2 = maxNumCards * 100f;
+        float currValue = currNumCards * 100f;
+        float maxValue = maxNumCards * 100f;
 
-        float pc = num1 / num2;
+        float pc = currValue / maxValue;
         CardJauge.fillAmount = pc;
         CardTxtPc.text = currNumCards + "/" + maxNumCards;
     }

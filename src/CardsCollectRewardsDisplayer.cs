@@ -79,9 +79,9 @@ using ObvoVan.Gem;
 			m_allCardsWon = null;
 		}
 
-		public void Init(PrizeWon prizeWon, CardsCollectFamilyEnum familyTpe)
+		public void Init(PrizeWon prizeWon, CardsCollectFamilyEnum familyType)
 		{
-			_initPrize(prizeWon, familyTpe);
+			_initPrize(prizeWon, familyType);
 		}
 
 		/// <summary>
@@ -89,7 +89,7 @@ using ObvoVan.Gem;
 		/// </summary>
 		public void ShowCards()
 		{
-			if (m_allCardsWon != null && m_allCardsWon != null)
+			if (m_allCardsWon != null)
 			{
 				CardGiftManager.Show(m_allCardsWon, true, true, false);
 				m_allCardsWon = null;
@@ -101,7 +101,7 @@ using ObvoVan.Gem;
 			this.gameObject.SetActive(false);
 		}
 		
-		private void _initPrize(PrizeWon prizeWon, CardsCollectFamilyEnum familyTpe)
+		private void _initPrize(PrizeWon prizeWon, CardsCollectFamilyEnum familyType)
 		{
 			// Every panel starts hidden, so only the branches below decide what is shown.
 			GoldContainer.SetActive(false);
@@ -134,7 +134,7 @@ using ObvoVan.Gem;
 				{
 					// A type 1 item is a ball, and returning here skips the family sprites and the
 					// single-family congrats text.
-					if (igp.Type == 1)
+					if (igp.Type == ProductType.BALL)
 					{
 						_manageBall(igp);
 						return;
@@ -144,15 +144,15 @@ using ObvoVan.Gem;
                         Card card = null;
                         // Only types 13, 11 and 12 map to a card; any other type leaves the item
                         // panel hidden.
-                        if (igp.Type == 13)
+                        if (igp.Type == (int)InGameProductType.FreeSoloGame)
                         {
                             card = LocalDB.Get<Card>("Card.FreeSoloGame");
                         }
-                        else if (igp.Type == 11)
+                        else if (igp.Type == (int)InGameProductType.FreeWCTournament)
                         {
                             card = LocalDB.Get<Card>("Card.FreeWCTournament");
                         }
-                        else if (igp.Type == 12)
+                        else if (igp.Type == (int)InGameProductType.FreePremiumSpin)
                         {
                             card = LocalDB.Get<Card>("Card.FreePremiumSpin");
                         }
@@ -191,7 +191,7 @@ using ObvoVan.Gem;
 			int lengthColors = FamilyImgItems == null ? 0 : FamilyImgItems.Count;
 			// The family sprite is picked by enum index; an index outside the list leaves the
 			// images as they were.
-			Sprite spriteFamily = FamilySpriteItems != null && FamilySpriteItems.Count > (int)familyTpe && (int)familyTpe >= 0 ? FamilySpriteItems[(int)familyTpe] : null;
+			Sprite spriteFamily = FamilySpriteItems != null && FamilySpriteItems.Count > (int)familyType && (int)familyType >= 0 ? FamilySpriteItems[(int)familyType] : null;
 			if (spriteFamily != null)
 			{
 				for(i = 0; i < lengthColors; i++)

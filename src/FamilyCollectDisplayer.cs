@@ -115,8 +115,8 @@ public class FamilyCollectDisplayer : MonoBehaviour
     {
         TxtPrize.color = FamilyType.GetColor();
         
-        int a = 0;
-        int b = FamilyImgItems != null ? FamilyImgItems.Count : 0;
+        int i = 0;
+        int num = FamilyImgItems != null ? FamilyImgItems.Count : 0;
         
         // Sprites are indexed by the enum's integer value, so FamilySpriteItems must follow the
         // enum order; if the list is too short the images keep their current sprite.
@@ -124,9 +124,9 @@ public class FamilyCollectDisplayer : MonoBehaviour
         
         if(spr != null)
         {
-            for(a = 0; a < b; a++)
+            for(i = 0; i < num; i++)
             {
-                FamilyImgItems[a].sprite = spr;
+                FamilyImgItems[i].sprite = spr;
             }
         }
         
@@ -209,8 +209,8 @@ public class FamilyCollectDisplayer : MonoBehaviour
     {
         int i =0;
         
-        int totalPossibleCards = family.NumCommon + family.NumRare + family.NumLegendary;
-        int totalCards = 0;
+        int totalCollectedCards = family.NumCommon + family.NumRare + family.NumLegendary;
+        int totalMaxCards = 0;
         
         // Sorting by rarity changes the caller's list in place.
         gocCurrentFamilyCards.Sort(_sortCardsByCategory);
@@ -234,13 +234,13 @@ public class FamilyCollectDisplayer : MonoBehaviour
             card.SignalOnBuyCards += _onTryToBuyCards;
             
             card.Init(currentGOCCard, family.GetCurrNum(currentGOCCard), cards.GetMaxNumCards(currentGOCCard), currentGOCCard.Cost, cards.Points);
-            totalCards += cards.GetMaxNumCards(currentGOCCard);
+            totalMaxCards += cards.GetMaxNumCards(currentGOCCard);
         }
         
         // Sum of the family's common, rare and legendary counts divided by the sum of each card's
         // maximum, for example 6 of 12 gives 0.5 and shows 50%. If no card gets a slot the divisor
         // is zero and the result is infinite or NaN.
-        m_completePC = (float) totalPossibleCards / (float) totalCards;
+        m_completePC = (float) totalCollectedCards / (float) totalMaxCards;
         
         ImgJauge.fillAmount = m_completePC;
         TxtCurrentJauge.text = Mathf.RoundToInt(m_completePC * 100) + "%";

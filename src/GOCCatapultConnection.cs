@@ -20,7 +20,7 @@ public class GOCCatapultConnection
 	{
 		// Get replies arrive through the callback passed to Publish, so only Buy and Claim are
 		// registered here.
-		Gem.Catapult.AddCallback( "com.obvovan.masters.server.event.gameofcrowns.BuyGOCCards", this._onBuyGOCCArds, false );
+		Gem.Catapult.AddCallback( "com.obvovan.masters.server.event.gameofcrowns.BuyGOCCards", this._onBuyGOCCards, false );
 		Gem.Catapult.AddCallback( "com.obvovan.masters.server.event.gameofcrowns.ClaimGOCPrize", this._onClaimGOCPrize, false );
 	}
 
@@ -80,7 +80,7 @@ public class GOCCatapultConnection
 	{
 		ClaimGOCPrizeDTO dto	= new ClaimGOCPrizeDTO();
 		// -1 asks for the all-families prize rather than a single family.
-		dto.Family				= -1;
+		dto.Family				= (int)GOCFamilyType.NONE;
 
 		Gem.Catapult.Publish( "com.obvovan.masters.server.event.gameofcrowns.ClaimGOCPrize", dto, null );
 	}
@@ -120,11 +120,11 @@ public class GOCCatapultConnection
 
 
 	// On buy GOC Card
-	private void _onBuyGOCCArds(CEventDTO dto)
+	private void _onBuyGOCCards(CEventDTO dto)
 	{
 		// Left at null and -1 on failure so listeners still fire and can tell the buy did not go
 		// through.
-		string carKey				= null;
+		string cardKey				= null;
 		int numBought				= -1;
 		int numNow					= -1;
 		int points					= -1;
@@ -134,7 +134,7 @@ public class GOCCatapultConnection
 		{
 			BuyGOCCardsRetDTO retDTO				= (BuyGOCCardsRetDTO)dto.Attachment;
 
-			carKey							= retDTO.CardKey;
+			cardKey							= retDTO.CardKey;
 			numBought 						= retDTO.Amount;
 			numNow 							= retDTO.NewTotal;
 			points 							= retDTO.Points;
@@ -145,7 +145,7 @@ public class GOCCatapultConnection
 				// Server values overwrite the local points and count rather than adding to them.
 				goccards.Points				= points;
 				
-				GOCCard card				= Gem.LocalDB.Get<GOCCard>(carKey);
+				GOCCard card				= Gem.LocalDB.Get<GOCCard>(cardKey);
 				if ( card != null )
 				{
 					goccards.SetCardsNum( card, numNow );
@@ -157,7 +157,7 @@ public class GOCCatapultConnection
 
 		if ( this.SignalOnBuyGOCCards != null )
 		{
-			this.SignalOnBuyGOCCards( carKey, numBought, numNow, points );
+			this.SignalOnBuyGOCCards( cardKey, numBought, numNow, points );
 		}
 	}
 

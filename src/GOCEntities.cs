@@ -245,7 +245,7 @@ public class PlayerGOCCards : CEntity
 	public void EnsureFamilies()
 	{
 		// Seven families, matching the range accepted by GOCFamilyTypeExtension.IsValid.
-		int goc_families	= 7;
+		int goc_families	= (int)GOCFamilyType.TOTAL;
 
 		if ( this.Families == null )
 		{

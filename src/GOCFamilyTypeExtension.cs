@@ -42,7 +42,7 @@ public static class GOCFamilyTypeExtension
 	public static bool IsValid( this GOCFamilyType type )	
 	{
 		// Seven families, indexed 0 to 6; anything else, including NONE, is invalid.
-		return (int)type > -1 && (int)type < 7;
+		return type > GOCFamilyType.NONE && type < GOCFamilyType.TOTAL;
 	}
 
 	// Get prize key for the specific family type.

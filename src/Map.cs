@@ -32,10 +32,10 @@ public class Wall
             return false;
         }
 
-        int points = items.Length;
+        int numItems = items.Length;
         Points = new List<Vector2>();
 
-        for (int i = 0; i < points; i += 2)
+        for (int i = 0; i < numItems; i += 2)
         {
             // Invariant culture keeps "1.5" parsing the same whatever the device locale; a bad
             // number throws rather than returning false.

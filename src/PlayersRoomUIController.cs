@@ -144,10 +144,6 @@ public class PlayersRoomUIController : UIControllerBase {
 			VictoriesGiftDisplayer.gameObject.SetActive(false);
 		}
 
-		if (VictoriesGiftDisplayer != null) { 
-			VictoriesGiftDisplayer.gameObject.SetActive(false);
-		}
-
 		if (AIEndPopup != null) {
 			AIEndPopup.gameObject.SetActive(false);
 		}

@@ -39,13 +39,13 @@ public class PopupChangeFlag : GamePopup
 
         if (this.m_allFlagsDisplayer != null)
         {
-            int count = 0;
+            int i = 0;
 
-            int countf = this.m_allFlagsDisplayer.Count;
+            int numFlags = this.m_allFlagsDisplayer.Count;
 
-            for (count = 0; count < countf; count++)
+            for (i = 0; i < numFlags; i++)
             {
-                this.m_allFlagsDisplayer[count].SignalOnChoose -= _onChooseFlag;
+                this.m_allFlagsDisplayer[i].SignalOnChoose -= _onChooseFlag;
             }
         }
 
@@ -94,17 +94,17 @@ public class PopupChangeFlag : GamePopup
             this.m_isInited = true;
         }
 
-        int count = 0;
+        int i = 0;
 
-        int countf = (this.m_allFlagsDisplayer != null ? this.m_allFlagsDisplayer.Count : 0);
+        int numFlags = (this.m_allFlagsDisplayer != null ? this.m_allFlagsDisplayer.Count : 0);
 
         // Falls back to the device country when the player has none, and to an empty key that
         // matches no flag. Lower-cased to compare with the spritesheet keys.
         string playerFlagKey = (Main.instance.Player.Country ?? Main.instance.Country ?? string.Empty).ToLower();
 
-        for (count = 0; count < countf; count++)
+        for (i = 0; i < numFlags; i++)
         {
-            this.m_allFlagsDisplayer[count].Check(playerFlagKey);
+            this.m_allFlagsDisplayer[i].Check(playerFlagKey);
         }
     }
 

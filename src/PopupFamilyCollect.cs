@@ -177,12 +177,12 @@ public class PopupFamilyCollect : GamePopup
             List<GOCCard> allCards = LocalDB.GetByLocation<GOCCard>("GOCCard.");
             int numCards = allCards != null ? allCards.Count : 0;
 
-            List<GOCCard> currentFamliyCards = new List<GOCCard>();
+            List<GOCCard> currentFamilyCards = new List<GOCCard>();
             for (i = 0; i < numCards; i++)
             {
                 if (allCards[i].Family == gocCard.Family)
                 {
-                    currentFamliyCards.Add(allCards[i]);
+                    currentFamilyCards.Add(allCards[i]);
                 }
             }
                 
@@ -196,7 +196,7 @@ public class PopupFamilyCollect : GamePopup
                 {
                     AllFamilies[i].SignalOnBuyCards -= _onTryBuyCards;
                     AllFamilies[i].SignalOnBuyCards += _onTryBuyCards;
-                    AllFamilies[i].Init(cards, currentFamliyCards);
+                    AllFamilies[i].Init(cards, currentFamilyCards);
                 }
 
                 // The total adds every family's last value, including ones not rebuilt in this
@@ -225,7 +225,7 @@ public class PopupFamilyCollect : GamePopup
     {
         int i = 0;
         // Fixed count of family types checked; it must match the number of GOCFamilyType values.
-        int num = 7;
+        int num = (int)GOCFamilyType.TOTAL;
         for(i = 0; i < num; i++)
         {
             if(cards.CanClaimFamilyComplete((GOCFamilyType) i))
@@ -429,7 +429,7 @@ public class PopupFamilyCollect : GamePopup
         if(BtnGoRight != null)
         {
             BtnGoRight.onClick.RemoveAllListeners();
-            BtnGoRight.onClick.AddListener(_onGoRigth);
+            BtnGoRight.onClick.AddListener(_onGoRight);
         }
         
         ScrollRectSnap.SignalOnScrollAnimationFinished -= _onScrollSnapFinished;
@@ -451,7 +451,7 @@ public class PopupFamilyCollect : GamePopup
         ScrollRectSnap.AnimateScrollTo(m_currentIndex - 1);
     }
     
-    private void _onGoRigth()
+    private void _onGoRight()
     {
         if(ScrollRectSnap.IsScrolling)
         {

@@ -32,7 +32,7 @@ void _showCards(){m_hasCards=false;CardGiftManager.gameObject.SetActive(true);Ca
 /// Bonuses are shown as percentages, e.g. a client value of 0.15 shows "+15". An unknown key, a
 /// product that is not a ball or missing ball data all fall back to the lost view.
 /// </summary>
-void _initBall(string igpKey){var ball=LocalDB.Get<InGameProduct>(igpKey);if(ball!=null&&ball.Type==(int)InGameProduct.InGameProductType.BALL){BallImg.sprite=ball.Sprite;var info=LocalDB.Get<CBall>(ball.ProductKey);if(info!=null){var num=(float)info.NumUses;float repair=((BallCategory)info.Category).GetRepairHours();TxtBallStrength.text="+"+info.BonusForcePCI.toPCI();TxtBallAccuracy.text="+"+info.BonusPrecisionPCI.toPCI();TxtBallLife.text=num+string.Empty;TxtBallRepairTime.text=repair+"h";
+void _initBall(string igpKey){var ball=LocalDB.Get<InGameProduct>(igpKey);if(ball!=null&&ball.Type==(int)InGameProduct.InGameProductType.BALL){BallImg.sprite=ball.Sprite;var info=LocalDB.Get<CBall>(ball.ProductKey);if(info!=null){var numUses=(float)info.NumUses;float repair=((BallCategory)info.Category).GetRepairHours();TxtBallStrength.text="+"+info.BonusForcePCI.toPCI();TxtBallAccuracy.text="+"+info.BonusPrecisionPCI.toPCI();TxtBallLife.text=numUses+string.Empty;TxtBallRepairTime.text=repair+"h";
 BallContainer.SetActive(true);
 return;}}_initLose();}
 void _initGold(long amount){TxtGoldAmount.text=StringFormatUtil.FormatLong(amount);GoldContainer.SetActive(true);}

@@ -92,8 +92,8 @@ public class RankUpdateDisplayer : MonoBehaviour
             }
         }
         
-        Vector3 offScreenPos = new Vector2(0, 0);
-        StartCoroutine(_move(RankContainer, m_originPosition, offScreenPos, 0.33f, 0.33f));
+        Vector3 centerPos = new Vector2(0, 0);
+        StartCoroutine(_move(RankContainer, m_originPosition, centerPos, 0.33f, 0.33f));
         StartCoroutine(_updateRank(oldRank, newRank));
     }
 
@@ -110,8 +110,8 @@ public class RankUpdateDisplayer : MonoBehaviour
         Animator.SetTrigger("hide");
         SoundManager.PlaySound(Main.instance.MainSounds.SOUND_GAIN_END, 1f);
 
-        Vector3 offScreenPos = new Vector2(0, 0);
-        StartCoroutine(_move(RankContainer, offScreenPos, m_originPosition, 0f, 0.25f));
+        Vector3 centerPos = new Vector2(0, 0);
+        StartCoroutine(_move(RankContainer, centerPos, m_originPosition, 0f, 0.25f));
 
         StartCoroutine(_setIsFinishedAfterDelay(0.5f));
     }

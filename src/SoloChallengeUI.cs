@@ -92,19 +92,19 @@ public class SoloChallengeUI : MonoBehaviour
             {
                 challengeRoomHasBeenPlayed = true;
 
-                string playerScore = null;
+                string localisedText = null;
                 // English "0 tries" takes the plural string; elsewhere a count of 0 or 1 takes the
                 // singular.
                 if (Main.instance.Lang == "en" && playerSoloChallenge.NumTries == 0)
                 {
-                    playerScore = Localise.Get(LocaliseConstants.SOLOCHALLENGE_NUM_TRIES);
+                    localisedText = Localise.Get(LocaliseConstants.SOLOCHALLENGE_NUM_TRIES);
                 }
                 else
                 {
-                    playerScore = playerSoloChallenge.NumTries <= 1 ? Localise.Get(LocaliseConstants.SOLOCHALLENGE_NUM_TRY) : Localise.Get(LocaliseConstants.SOLOCHALLENGE_NUM_TRIES);
+                    localisedText = playerSoloChallenge.NumTries <= 1 ? Localise.Get(LocaliseConstants.SOLOCHALLENGE_NUM_TRY) : Localise.Get(LocaliseConstants.SOLOCHALLENGE_NUM_TRIES);
                 }
 
-                TxtNumTries.text = playerScore.Replace(LocaliseConstants.SOLOCHALLENGE_NUM_TRY_TAG, playerSoloChallenge.NumTries + string.Empty);
+                TxtNumTries.text = localisedText.Replace(LocaliseConstants.SOLOCHALLENGE_NUM_TRY_TAG, playerSoloChallenge.NumTries + string.Empty);
                 TxtYourBestScore.text = playerSoloChallenge.BestScore == -1 ? "-" : playerSoloChallenge.BestScore + string.Empty;
 
                 // The world-record label shows only when a real best score equals the top score,

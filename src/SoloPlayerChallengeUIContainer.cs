@@ -123,7 +123,7 @@ public class SoloPlayerChallengeUIContainer : MonoBehaviour {
 		// doubling flag from the day's challenge.
 		if(status != DailyChallengeStatus.DOUBLED)
 		{
-			DailyChallenge dc = DailyChallenge.GetDailyChallengeForDay((int)m_currentDailyChallenge.Day);
+			DailyChallenge dc = DailyChallenge.GetDailyChallengeForDay(m_currentDailyChallenge.Day);
 			m_canDoubleRewards = dc != null ? dc.CanDoublePrize : false;
 
 			

@@ -165,8 +165,8 @@ public class SpecialCollectGroups : Special
 
 		List<Prize> toR		= new List<Prize>();
 
-		int toR2			= this.Prizes.Count;
-		for ( int n = 0; n < toR2; n++ )
+		int numPrizes			= this.Prizes.Count;
+		for ( int n = 0; n < numPrizes; n++ )
 		{
 			string prizeKey	= this.Prizes[n];
 			// Matches on substring, so a stub that sits inside another stub also matches those

@@ -228,7 +228,7 @@ public class SpecialLeaderboardRewardsDisplayer : MonoBehaviour
         // The ball layout is already active before these lookups, so if no collect-groups special
         // is running, the ball panel stays visible with whatever it showed before.
         SpecialCollectGroups special = (SpecialCollectGroups)(Main.HasInstance ? Main.instance.SpecialManager.GetSpecialActive(SpecialType.COLLECT_GROUPS) : null);
-        GolfMastersTeamType teamType = (GolfMastersTeamType)(Main.HasInstance && Main.instance.Player != null ? Main.instance.Player.GolfMastersTeam : 0);
+        GolfMastersTeamType teamType = Main.HasInstance && Main.instance.Player != null ? Main.instance.Player.GolfMastersTeam : 0;
 
         if (special == null)
         {

@@ -138,15 +138,15 @@ public class StatePlayersRoom : StateUIBase<PlayersRoomUIController>
         if (PlayersRoomParams.Game != null)
             m_isFromAIGame = GameTypeExtension.IsAI(PlayersRoomParams.Game.TypeAsGameType);
 
-        Player player1 = Main.instance.Player;
+        Player mainPlayer = Main.instance.Player;
         float xpPercentPrev;
         // The level before the match is found by subtracting XP won from current XP; for example
         // 1200 XP with 300 won gives the level at 900 XP.
-        int levelPrev = PlayerXPLevelUtil.GetLevel((int)(player1.CurrXP - PlayersRoomParams.XPWon), out xpPercentPrev);
+        int levelPrev = PlayerXPLevelUtil.GetLevel(mainPlayer.CurrXP - PlayersRoomParams.XPWon, out xpPercentPrev);
 
         GamePlayer mainGamePlayer = Main.instance.Player.CurrGame != null ? Main.instance.Player.CurrGame.GetMainGamePlayer() : null;
         // GetPlayerByKey is assumed to find the local player in the finished game.
-        if (mainGamePlayer != null) UI.InitEndLevel(levelPrev, PlayersRoomParams.XPWon, PlayersRoomParams.Game.GetPlayerByKey(player1.Key).FinalPosition, PlayersRoomParams.MoneyPrimaryWon, PlayersRoomParams.CardsWonKeys, player1.Stats.NumMastersCardVictories, mainGamePlayer.PlayerRank, Main.instance.Player.PlayerRank);
+        if (mainGamePlayer != null) UI.InitEndLevel(levelPrev, PlayersRoomParams.XPWon, PlayersRoomParams.Game.GetPlayerByKey(mainPlayer.Key).FinalPosition, PlayersRoomParams.MoneyPrimaryWon, PlayersRoomParams.CardsWonKeys, mainPlayer.Stats.NumMastersCardVictories, mainGamePlayer.PlayerRank, Main.instance.Player.PlayerRank);
     }
 
     private void _onClickBtnBack()

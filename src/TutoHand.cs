@@ -15,7 +15,7 @@ public class TutoHand : MonoBehaviour
 	{
 		get
 		{
-			return (!(ImgHolder != null)) ? 0f : ImgHolder.color.a;
+			return ImgHolder != null ? ImgHolder.color.a : 0f;
 		}
 	}
 

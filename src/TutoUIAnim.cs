@@ -24,14 +24,14 @@ public class TutoUIAnim
 	/// </summary>
 	public TutoUIAnim(UIBehaviour uiElement)
 	{
-		GObj = ((!(uiElement != null)) ? null : uiElement.gameObject);
-		RectTransform = ((!(uiElement != null)) ? null : ((RectTransform)uiElement.transform));
+		GObj = (uiElement != null ? uiElement.gameObject : null);
+		RectTransform = (uiElement != null ? (RectTransform)uiElement.transform : null);
 	}
 
 	public TutoUIAnim(GameObject gObj)
 	{
 		GObj = gObj;
-		RectTransform = ((!(gObj != null)) ? null : ((RectTransform)gObj.transform));
+		RectTransform = (gObj != null ? (RectTransform)gObj.transform : null);
 	}
 
 	public void Destroy()

@@ -9,7 +9,7 @@ public class Tutorial
 	#region Vars
 	
 	private bool m_firstAim = true;
-	private bool _firstChooseStart = true;
+	private bool m_firstChooseStart = true;
 
 	private Vector3 m_holePos = Vector3.zero;
 
@@ -33,7 +33,7 @@ public class Tutorial
 	private int m_animCounter = 0;
 	private GameObject m_plainTarget = null;
 	private Tween m_plainTargetAnim = null;
-	private int m_TapContinueBlinkAnim = 0;
+	private int m_tapContinueBlinkAnim = 0;
 
 	private bool m_isPlayingShootAnim = false;
 
@@ -121,18 +121,18 @@ public class Tutorial
 			// Blink cycle in frames: hidden at frame 1, shown at frame 50, restarted at 150, so
 			// the text is hidden for 49 frames and visible for about 100. It is frame-rate
 			// dependent.
-			++m_TapContinueBlinkAnim;
-			if (m_TapContinueBlinkAnim == 1)
+			++m_tapContinueBlinkAnim;
+			if (m_tapContinueBlinkAnim == 1)
 			{
 				m_tutoUI.TxtSubInstruction.GetComponent<CanvasGroup>().alpha = 0f;
 			}
-			else if (m_TapContinueBlinkAnim == 50)
+			else if (m_tapContinueBlinkAnim == 50)
 			{
 				m_tutoUI.TxtSubInstruction.GetComponent<CanvasGroup>().alpha = 1f;
 			}
-			else if (m_TapContinueBlinkAnim >= 150)
+			else if (m_tapContinueBlinkAnim >= 150)
 			{
-				m_TapContinueBlinkAnim = 0;
+				m_tapContinueBlinkAnim = 0;
 			}
 		}
 		// Show hand anim
@@ -180,8 +180,7 @@ public class Tutorial
 			// _nextState runs after ChangeState, so the BuildLevel transition is seen while
 			// m_state is still FINISHED_1.
 			Main.instance.Player.CurrGame.CurrLevelIndex += 1;
-			string nextStateName = "BuildLevel";
-			Gem.FSM.ChangeState(nextStateName);
+			Gem.FSM.ChangeState("BuildLevel");
 			_nextState();
 		}
 		else if (m_state == TutoState.GET_CARD && Input.GetMouseButtonDown(0))
@@ -314,8 +313,8 @@ public class Tutorial
 		if (m_analytics.ContainsKey(m_state) && !m_analytics[m_state])
 		{
 			var player = Main.instance.Player.CurrGame.GetMainGamePlayer();
-			int shotsNu = player != null && player.Ball != null ? player.Ball.CurrNumShots : -1;
-			Main.instance.Tracking.TrackTutoFinishState(m_state, shotsNu);
+			int numShots = player != null && player.Ball != null ? player.Ball.CurrNumShots : -1;
+			Main.instance.Tracking.TrackTutoFinishState(m_state, numShots);
 			m_analytics[m_state] = true;
 		}
 
@@ -728,9 +727,9 @@ public class Tutorial
 		
 		// If we change state to chose start position and its the first one
 		// This can happen when lv1 starts or lv2 aswell
-		if (curr.Name == "ChooseStartingPoint" && _firstChooseStart)
+		if (curr.Name == "ChooseStartingPoint" && m_firstChooseStart)
 		{
-			_firstChooseStart = false;
+			m_firstChooseStart = false;
 			_nextState();
 		}
 		

@@ -49,16 +49,16 @@ namespace Newtonsoft.Json.Utilities
 				}
 				else
 				{
-					TValue value2;
-					if (_store.TryGetValue(key, out value2))
+					TValue storedValue;
+					if (_store.TryGetValue(key, out storedValue))
 					{
-						return value2;
+						return storedValue;
 					}
 					// Copy-on-write keeps a published dictionary unchanged, because Get reads it
 					// without locking.
-					Dictionary<TKey, TValue> dictionary = new Dictionary<TKey, TValue>(_store);
-					dictionary[key] = val;
-					_store = dictionary;
+					Dictionary<TKey, TValue> newStore = new Dictionary<TKey, TValue>(_store);
+					newStore[key] = val;
+					_store = newStore;
 				}
 				return val;
 			}
