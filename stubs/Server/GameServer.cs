@@ -8,6 +8,7 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Threading;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 public class GameServer
@@ -53,7 +54,15 @@ public class GameServer
 			{
 				return;
 			}
-			_answer(context);
+			try
+			{
+				_answer(context);
+			}
+			catch (Exception e) when (e is JsonReaderException || e is HttpListenerException || e is IOException)
+			{
+				// A client that went away mid-request: its body is cut off and nobody reads the answer.
+				context.Response.Abort();
+			}
 		}
 	}
 
